@@ -1,0 +1,110 @@
+using UnityEngine;
+using Prime31;
+
+
+
+
+
+public class ScoreManager : MonoBehaviour {
+
+
+	// Use this for initialization
+
+
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	/// <summary>
+	/// Unlocking is checked on the level after levelNum, not on levelNum itself.
+	/// </summary>
+	public	static	bool	isNextLevelUnlocked	(int levelNum){
+
+
+			return IsLevelUnlocked (NextLogicalLevel (levelNum));	
+
+
+
+	}
+
+	/// <summary>
+	/// Every level currently reports unlocked.
+	/// </summary>
+	public static bool IsLevelUnlocked(int levelNum){
+
+		bool isUnlocked = false;
+
+			isUnlocked = true;
+
+			return isUnlocked;
+
+	}
+
+	/// <summary>
+	/// Stars are stored under separate key prefixes per mode; any other mode yields 0, and a
+	/// missing key also yields 0.
+	/// </summary>
+	public	static	int	GetStarsFor	(int levelNum){
+
+				if (RALVENIXGameConstants.GameMode == "License") {
+						
+								return	PlayerPrefs.GetInt (RALVENIXGameConstants.KEY_LEVELSTARS + "License_1_" + levelNum);
+			
+						} else if (RALVENIXGameConstants.GameMode == "Academy") {
+
+								return	PlayerPrefs.GetInt (RALVENIXGameConstants.KEY_LEVELSTARS + "Level_1_" + levelNum);
+			
+						}
+
+		return 0;
+				
+		}
+
+	public	static	float	GetScoreFor	(int levelNum){
+
+	
+					// Scores always use the Academy prefix, whatever the game mode.
+					return PlayerPrefs.GetFloat (RALVENIXGameConstants.KEY_LEVELSCORE +  "Level_1_" + levelNum);
+			
+		
+				}
+
+	public static int CreditBalance {
+
+				get {
+						return 	P31Prefs.getInt (RALVENIXGameConstants.KEY_CREDITBALANCE, 0);
+				}
+				set {
+
+			Debug.Log ("CreditBalance " + value);
+						P31Prefs.setInt (RALVENIXGameConstants.KEY_CREDITBALANCE, value);
+				}
+		}
+
+	public	static	int	GetCoinBalance	(){
+				int	thisScore	= 8888888;
+				return thisScore;
+		}
+	
+	static public	int	NextLogicalLevel	(int levelNum){
+
+		// Level 50 jumps to 102; every other level takes its successor from the game manager.
+		if (levelNum == 50) {
+
+						return 102;
+				}
+
+		return GameManager.gameManager.nextLevelNumber;
+		
+		}
+
+	
+	
+	
+
+	}
