@@ -14,6 +14,15 @@ using System.Linq;
 		GAME_STATE_LOST,
         GAME_STATE_INTERIM,
         GAME_STATE_FREEDRIVE,
+        INTRO,
+        CHAPTER_SELECT,
+        LEVEL_SELECT,
+        GAME_PLAY,
+        GAME_PAUSE,
+        GAME_WIN,
+        GAME_LOSE,
+        STORE,
+        GARAGE,
     }
 
     public class RALVENIXGameConstants : MonoBehaviour

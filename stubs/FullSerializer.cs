@@ -1,0 +1,2 @@
+// Stand-in namespace for the FullSerializer library: DealsCarView imports it and calls nothing in it.
+namespace FullSerializer { }
