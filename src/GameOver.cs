@@ -411,7 +411,7 @@ public class GameOver : MonoBehaviour {
 				}
 				break;
 			case 3:
-				if (RALVENIXGameConstants.RateUs_3_StarCountDay_2 >= 3 && !RALVENIXGameConstants.RateUs_3_StarPopupShownDay_3) {
+				if (RALVENIXGameConstants.RateUs_3_StarCountDay_3 >= 3 && !RALVENIXGameConstants.RateUs_3_StarPopupShownDay_3) {
 					RateUsPanel.SetActive (true);
 					showingApprater = true;
 					//no need to show it again //so levels wont matter 

@@ -111,9 +111,12 @@ public class InterimScreen : MonoBehaviour {
 		}
 
 		if (CheckCarAvailableWithinRange()) {
+			ShowCarWithinRangePopup ();
 		} else if (InterimOption == 2) {
+			ShowComboUpsellPopup ();
         }
         else if (InterimOption == 3 && IsRandomCarAvailable ()) {
+			ShowRandomGarageCars ();
 		}
         // *** Show Stars.
         SetStars ();
@@ -292,10 +295,22 @@ public class InterimScreen : MonoBehaviour {
 		DailyRewardsInterface.interimScreenCameraEvent.RemoveListener(HandleDailyRewardsClaim);
 	}
 	/// <summary>
-	/// Always returns false, so in Start none of the branches after it are chosen on this basis.
+	/// Looks for the locked coin car nearest above the balance, at most priceRange coins away; its
+	/// index goes in nearestCarAvailableNum.
 	/// </summary>
 	bool CheckCarAvailableWithinRange() {
-		return false;
+		carAvailableWithinRange = false;
+		for (int i = 0; i < CarProperties._instance.Cars.Length; i++) {
+			_CarProperties car = CarProperties._instance.Cars [i];
+			int coinsRequired = car.CoinValue - ScoreManager.GetCoinBalance ();
+			if (!car._IsCarUnlocked && car._UnlockByCoin && coinsRequired > 0 && coinsRequired <= priceRange
+				&& (!carAvailableWithinRange || coinsRequired < coinsRequiredToUnlockCar)) {
+				carAvailableWithinRange = true;
+				coinsRequiredToUnlockCar = coinsRequired;
+				nearestCarAvailableNum = i;
+			}
+		}
+		return carAvailableWithinRange;
 	}
 
 

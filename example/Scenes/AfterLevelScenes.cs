@@ -1,8 +1,50 @@
-// The scenes after a level, as the game's scene files hold them: InterimScreen, GameOver and
-// DailyReward.
+// The scenes after a level, as the game's scene files hold them: InterimScreen, GameOver (with the
+// car upsell) and the daily-rewards screen.
+using System.Linq;
+using NiobiumStudios;
+using UnityEngine;
+
 public static class AfterLevelScenes
 {
 	public static void Register()
 	{
+		Host.Scene("InterimScreen", Interim);
+		Host.Scene("GameOver", GameOverScreen);
+		Host.Scene("DailyReward", scene => Ui.Fill(new GameObject("DailyRewards").AddComponent<DailyRewardsInterface>()));
+	}
+
+	/// <summary>The interim screen over the car stage: its camera, the stage camera and the spawn point of the shown car.</summary>
+	static void Interim(string scene)
+	{
+		GameObject mainCamera = new GameObject("Main Camera", typeof(Camera));
+		mainCamera.tag = "MainCamera";
+		GameObject canvas = new GameObject("InterimCanvas");
+		InterimScreen interim = canvas.AddComponent<InterimScreen>();
+		interim.mainCamera = mainCamera;
+		interim.carCamera = new GameObject("CarCamera", typeof(Camera));
+		interim.carSpawnPoint = new GameObject("CarSpawnPoint").transform;
+		Ui.Hide(Ui.Fill(interim, ("star", 3)).RateUsPanel);
+		Icons(canvas.AddComponent<DynamicIcons>());
+	}
+
+	static void GameOverScreen(string scene)
+	{
+		GameObject canvas = new GameObject("GameOverCanvas");
+		GameOver gameOver = Ui.Fill(canvas.AddComponent<GameOver>(), ("star", 3), ("objectsToHideForFreeDrive", 2), ("carImages", 15));
+		Ui.Hide(gameOver.FeedbackPanel, gameOver.freeDriveButtonsPanel, gameOver.freeDriveUnlockedPopup, gameOver.academyUnlockedPopup,
+			gameOver.RateUsPanel, gameOver.levelCarUnlockedPanel, gameOver.noInternetPopup, gameOver.coinParticles, gameOver.dailyRewardBlip);
+		CarUpsell upsell = new GameObject("CarUpsell").AddComponent<CarUpsell>();
+		upsell.carSprites = Prefabs.ReadCatalogue().Select(car => Ui.Sprite(car._CarName)).ToList();
+		Ui.Fill(upsell);
+		Ui.Hide(upsell.upsellPopup, upsell.purchasedPopup, upsell.chapterUpsellPopup);
+		gameOver.carUpseller = upsell;
+	}
+
+	/// <summary>Car icons named after the catalogue's cars, and a character icon for each passenger.</summary>
+	static void Icons(DynamicIcons icons)
+	{
+		icons.allCarIcons = Prefabs.ReadCatalogue().Select(car => Ui.Sprite(car._CarName + "Icon")).ToList();
+		icons.allCharacterIcons = GameConstants.CrazyCharacter.Distinct().Select(name => Ui.Element(name + "Icon", icons.transform)).ToList();
+		Ui.Fill(icons);
 	}
 }
