@@ -87,8 +87,7 @@ public class ScoreManager : MonoBehaviour {
 		}
 
 	public	static	int	GetCoinBalance	(){
-				int	thisScore	= 8888888;
-				return thisScore;
+				return P31Prefs.getInt (RALVENIXGameConstants.KEY_COINBALANCE, 0);
 		}
 	
 	static public	int	NextLogicalLevel	(int levelNum){
