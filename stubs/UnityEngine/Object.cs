@@ -162,16 +162,16 @@ namespace UnityEngine
 			return components.Where(c => !c.destroyed).OfType<T>().ToArray();
 		}
 
-		public T GetComponentInChildren<T>() where T : Component
+		public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component
 		{
-			if (!activeInHierarchy && !isAsset) return null;
+			if (!activeInHierarchy && !isAsset && !includeInactive) return null;
 			T own = GetComponent<T>();
 			if (own != null) return own;
 			for (int i = 0; i < transform.childCount; i++)
 			{
 				GameObject child = transform.GetChild(i).gameObject;
-				if (!child.activeSelf) continue;
-				T found = child.GetComponentInChildren<T>();
+				if (!child.activeSelf && !includeInactive) continue;
+				T found = child.GetComponentInChildren<T>(includeInactive);
 				if (found != null) return found;
 			}
 			return null;
@@ -207,7 +207,7 @@ namespace UnityEngine
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
+		public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component { return gameObject.GetComponentInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 
 		internal Component Copy()
