@@ -552,10 +552,10 @@ public class BaseGarage : MonoBehaviour {
 }
 	void Update () {
 		if (PlayerPrefs.GetString ("CurrentCar") == LocalGarageOrder [RALVENIXGameConstants.Last_Current_Index]._CarName  && LocalGarageOrder [RALVENIXGameConstants.Last_Current_Index]._IsCarUnlocked && !RALVENIXGameConstants.comingFromCarUnlockPopUp) {
-			SelectCurrentCar.GetComponentInChildren<Text> ().text = RALVENIXGameConstants.GarageFromFreeDrive ? "DRIVE" : "OWNED";
+			SelectCurrentCar.GetComponentInChildren<Text> (true).text = RALVENIXGameConstants.GarageFromFreeDrive ? "DRIVE" : "OWNED";
 			SelectCurrentCar.GetComponent<Image> ().sprite = WhiteSelected;
 		} else {
-			SelectCurrentCar.GetComponentInChildren<Text> ().text = RALVENIXGameConstants.GarageFromFreeDrive ? "DRIVE" : "OWNED";
+			SelectCurrentCar.GetComponentInChildren<Text> (true).text = RALVENIXGameConstants.GarageFromFreeDrive ? "DRIVE" : "OWNED";
 			SelectCurrentCar.GetComponent<Image> ().sprite = WhiteSelected;
 		}
 		carnumb = RALVENIXGameConstants.Last_Current_Index + 1;
