@@ -18,6 +18,8 @@ public class UIManager : MonoBehaviour {
 	public bool bGameWon;
 
 	public Text livesText;
+	public GameObject livesLostPanel;
+	public Text livesLostText;
 	public Text speedText;
 	public GameObject notificationPanel;
 	public Text notificationText;
@@ -46,14 +48,23 @@ public class UIManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Takes one life off the level's damage allowance (never below zero) and shows the lives left;
-	/// the caller decides whether the level is lost.
+	/// Takes one life off the level's damage allowance (never below zero) and shows the lives left,
+	/// also in a notification kept up for the caller's notificationTime; the caller decides whether
+	/// the level is lost.
 	/// </summary>
 	public void UpdateDamage () {
 		if (GameManager.gameManager.currentDamage > 0) {
 			GameManager.gameManager.currentDamage--;
 		}
 		livesText.text = GameManager.gameManager.currentDamage.ToString ();
+		livesLostText.text = "You lost a life! Lives left: " + GameManager.gameManager.currentDamage;
+		livesLostPanel.SetActive (true);
+		CancelInvoke ("HideLivesLostPanel");
+		Invoke ("HideLivesLostPanel", NotificationSeconds ());
+	}
+
+	void HideLivesLostPanel () {
+		livesLostPanel.SetActive (false);
 	}
 
 	/// <summary>
