@@ -33,13 +33,18 @@ public class ScoreManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Every level currently reports unlocked.
+	/// Reads the unlock key that MainController and a win write, under the current mode's prefix;
+	/// any other mode, or a missing key, reads locked.
 	/// </summary>
 	public static bool IsLevelUnlocked(int levelNum){
 
 		bool isUnlocked = false;
 
-			isUnlocked = true;
+		if (RALVENIXGameConstants.GameMode == "License") {
+			isUnlocked = PlayerPrefs.GetInt (RALVENIXGameConstants.KEY_ISLEVELUNLOCKED + "License_1_" + levelNum) == 1;
+		} else if (RALVENIXGameConstants.GameMode == "Academy") {
+			isUnlocked = PlayerPrefs.GetInt (RALVENIXGameConstants.KEY_ISLEVELUNLOCKED + "Level_1_" + levelNum) == 1;
+		}
 
 			return isUnlocked;
 
@@ -87,7 +92,7 @@ public class ScoreManager : MonoBehaviour {
 		}
 
 	public	static	int	GetCoinBalance	(){
-				int	thisScore	= 8888888;
+				int	thisScore	= P31Prefs.getInt (RALVENIXGameConstants.KEY_COINBALANCE, 0);
 				return thisScore;
 		}
 	
