@@ -433,9 +433,7 @@ public class LevelSelect : MonoBehaviour
 		SceneManager.LoadScene ("Loading", LoadSceneMode.Additive);
 		RALVENIXGameConstants.gameState = GameStates.GAME_PLAY;
 
-		// tempLevelNo is never assigned here, so the coroutine receives null unless it is set
-		// elsewhere.
-		StartCoroutine ("StartSceneCo", tempLevelNo);
+		StartCoroutine ("StartSceneCo", currentLevelName);
 	}
 		
 	public void CarLockPopupClose()
