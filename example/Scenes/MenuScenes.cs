@@ -1,12 +1,24 @@
 // The menu scenes' objects, as the game's scene files hold them: the boot scene Main and the menus
 // up to the start of a level.
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static class MenuScenes
 {
+	const int MapLocations = 10;
+	const int MapVisibleLevels = 6;
+
 	public static void Register()
 	{
 		Host.Scene("Main", Main);
+		Host.Scene("Intro", IntroScene);
+		Host.Scene("ChapterSelect", ChapterSelectScene);
+		Host.Scene("LevelSelectLicenseTest", LevelSelectScene);
+		Host.Scene("LevelSelect", LevelSelectScene);
+		Host.Scene("LevelSelectFreeDrive", LevelSelectScene);
+		Host.Scene("Loading", scene => Ui.Fill(new GameObject("Loader").AddComponent<Loader>()));
+		Host.Scene("CrazyTutorial", scene => new GameObject("CrazyTutorial", typeof(CrazyTutorial)));
 	}
 
 	/// <summary>
@@ -25,5 +37,82 @@ public static class MenuScenes
 		new GameObject("DateMaster", typeof(DateMaster));
 		new GameObject("PNSManager", typeof(PNSManager));
 		new GameObject("LevelDataManager", typeof(LevelDataManager));
+	}
+
+	/// <summary>Intro: the title screen, the instructor choice open over it (no tick yet), the exit popup hidden.</summary>
+	static void IntroScene(string scene)
+	{
+		Intro intro = new GameObject("Intro").AddComponent<Intro>();
+		SelectInstructor instructor = Ui.Element("CharacterSelectPanel", intro.transform).AddComponent<SelectInstructor>();
+		intro.CharacterSelectPanel = instructor.gameObject;
+		Ui.Hide(Ui.Fill(instructor, ("Chosen_CharacterTick", 4)).Chosen_CharacterTick);
+		Ui.Hide(Ui.Fill(intro).exitGamePanel);
+	}
+
+	/// <summary>ChapterSelect: the welcome screen and every popup start hidden, each popup holding what it shows.</summary>
+	static void ChapterSelectScene(string scene)
+	{
+		ChapterSelect chapters = Ui.Fill(new GameObject("ChapterSelect").AddComponent<ChapterSelect>(), ("welcomeScreens", 1));
+		Nest(chapters.chapterLockedPopup, chapters.chapterLockText.gameObject, chapters.chapterLockInfoText.gameObject, chapters.chapterLockPopupIcon.gameObject, chapters.chapterLockBuyCoinsBtn, chapters.chapterLockUnlockNowbtn);
+		Nest(chapters.chapterUnlockedPopup, chapters.chapterUnlockedInfoText.gameObject, chapters.chapterUnlockedPopupIcon.gameObject);
+		Ui.Hide(chapters.welcomeScreens);
+		Ui.Hide(chapters.permissionPopup, chapters.chapterLockedPopup, chapters.chapterUnlockedPopup, chapters.noInternetPopup);
+	}
+
+	/// <summary>
+	/// The three level-select scenes: LevelSelect with its popups hidden. The License one has the level
+	/// popup's dialogue, icons and character blip, and the map with a blip a level; the Academy one has
+	/// a LevelStatus button a level.
+	/// </summary>
+	static void LevelSelectScene(string scene)
+	{
+		LevelSelect select = new GameObject("LevelSelect").AddComponent<LevelSelect>();
+		select.levelStartPopup = Ui.Element("levelStartPopup", select.transform);
+		for (int i = 0; i < select.levelStartPopupButtons.Length; i++)
+			select.levelStartPopupButtons[i] = Ui.Element("levelStartPopupButtons" + i, select.levelStartPopup.transform);
+		select.levelStartDialogue = Ui.Fill(Ui.Element("LevelStartDialoguePopup", select.levelStartPopup.transform).AddComponent<LevelStartDialoguePopup>());
+		Ui.Fill(select);
+		Ui.Hide(select.levelStartPopup, select.noInternetPopup, select.noCoinsPopup, select.carPurchasedPopup, select.CarUnlockBlip);
+		if (scene == "LevelSelectLicenseTest")
+		{
+			DynamicIcons icons = Ui.Fill(select.levelStartPopup.AddComponent<DynamicIcons>());
+			icons.allCarIcons = Prefabs.ReadCatalogue().Select(car => Ui.Sprite("icon" + car._CarName)).ToList();
+			icons.allCharacterIcons = GameConstants.CrazyCharacter.Distinct().Select(who => Ui.Element("icon" + who, select.levelStartPopup.transform)).ToList();
+			List<Sprite> blipIcons = GameConstants.CrazyCharacter.Distinct().Select(who => Ui.Sprite("blip_" + who.ToLower())).ToList();
+			Ui.Element("Character", select.levelStartPopup.transform).AddComponent<DynamicBlips>().allBlipIcons = blipIcons;
+			GameMap map = new GameObject("GameMap").AddComponent<GameMap>();
+			map.maxVisibleLevels = MapVisibleLevels;
+			map.viewportContent = Ui.Element("viewportContent", map.transform).GetComponent<RectTransform>();
+			for (int i = 0; i < MapLocations; i++)
+			{
+				RectTransform location = Ui.Element("location" + i, map.viewportContent).GetComponent<RectTransform>();
+				location.position = new Vector3(100 + i % 5 * 200, 100 + i / 5 * 300, 0);
+				map.allBlipLocations.Add(location);
+				map.isLocationOccupied.Add(false);
+			}
+			for (int n = 1; n <= GameConstants.LevelCount; n++)
+			{
+				GameObject blip = Ui.Element(n.ToString(), map.viewportContent);
+				blip.AddComponent<DynamicBlips>().allBlipIcons = blipIcons;
+				map.allLevelBlips.Add(blip);
+			}
+		}
+		else if (scene == "LevelSelect")
+		{
+			Transform levels = new GameObject("Levels").transform;
+			for (int n = 1; n <= GameConstants.LevelCount; n++)
+			{
+				GameObject button = Ui.Element("Level" + n, levels);
+				button.AddComponent<Animator>();
+				LevelStatus status = button.AddComponent<LevelStatus>();
+				status.LockImg = Ui.Element("lock", button.transform);
+				Ui.Fill(status, ("star", 3));
+			}
+		}
+	}
+
+	static void Nest(GameObject parent, params GameObject[] children)
+	{
+		foreach (GameObject child in children) child.transform.SetParent(parent.transform);
 	}
 }
