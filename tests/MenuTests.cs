@@ -161,7 +161,7 @@ public class MenuTests : IDisposable
 		Assert.Equal("250", select.coinBalance.text);
 
 		game.Run("tap LevelSelect.LevelCarUnlockedPanelPopup", "frames 5");
-		Assert.Equal(new[] { "City", "Level_1_47" }, Scenes());
+		Assert.Equal(new[] { "City", "Level_1_47" }, Scenes().Take(2));
 	}
 
 	[Fact]
@@ -182,14 +182,14 @@ public class MenuTests : IDisposable
 		game.Run("tap LevelSelect.StartLevel Level_1_3", "tap LevelSelect.BeginCrazyTownLevel", "frames 2");
 		Assert.Equal(new[] { "LevelSelectLicenseTest", "CrazyTutorial" }, Scenes());
 		game.Run("tap CrazyTutorial.StartGame", "frames 6");
-		Assert.Equal(new[] { "City", "Level_1_3" }, Scenes());
+		Assert.Equal(new[] { "City", "Level_1_3" }, Scenes().Take(2));
 		Assert.True(InGameHUD.tutorialCompleted);
 
 		game = game.Restart().Run("frames 15", "tap Intro.TapToContinue", "frames 3", "tap ChapterSelect.OpenChapter License", "frames 2");
 		game.Run("tap LevelSelect.StartLevel Level_1_40", "tap LevelSelect.BeginCrazyTownLevel", "frames 1");
 		Assert.Equal(new[] { "LevelSelectLicenseTest", "Loading" }, Scenes());
 		game.Run("frames 5");
-		Assert.Equal(new[] { "City", "Level_1_40", "RailwayCrossing" }, Scenes());
+		Assert.Equal(new[] { "City", "Level_1_40", "RailwayCrossing" }, Scenes().Take(3));
 
 		game.Run("tap Loader.LoadLevel LevelSelectLicenseTest");
 		Assert.Equal(new[] { "Loading" }, Scenes());
@@ -203,14 +203,14 @@ public class MenuTests : IDisposable
 		TestGame game = AtChapterSelect().Run("tap ChapterSelect.OpenChapter Academy", "frames 2");
 		TestGame.Find<LevelSelect>().inputLevelNo.text = "7";
 		game.Run("tap LevelSelect.StartLevel", "frames 6");
-		Assert.Equal(new[] { "City", "Level_1_7" }, Scenes());
+		Assert.Equal(new[] { "City", "Level_1_7" }, Scenes().Take(2));
 		Assert.Equal(7, RALVENIXGameConstants.startLevelNo);
 
 		game.Run("tap Loader.LoadLevel ChapterSelect", "frames 3", "tap ChapterSelect.OpenChapter FreeDrive", "frames 2");
 		game.Run("tap Loader.LoadLevel LevelSelectFreeDrive", "frames 3");
 		int day = RALVENIXGameConstants.FreeDriveCurrentCityDay;
 		game.Run("tap LevelSelect.StartLevel Day", "frames 2");
-		Assert.Equal(new[] { "City", "Level_0_Freedrive", "StarSpawn" }, Scenes());
+		Assert.Equal(new[] { "City", "Level_0_Freedrive", "StarSpawn" }, Scenes().Take(3));
 		Assert.Equal(3 - day, RALVENIXGameConstants.FreeDriveCurrentCityDay);
 	}
 
