@@ -9,10 +9,14 @@ public class CoinCalculator : MonoBehaviour
 
     /// <summary>
     /// Returns the coin reward for a car at a star rating. starCount is 1-based: 1 star reads index
-    /// 0 and 3 stars read index 2, so 0 or a count past the table length throws. The table is
-    /// picked by exact, case-sensitive car name.
+    /// 0 and 3 stars read index 2; no star (a lost level) pays nothing, and a count past the table
+    /// length throws. The table is picked by exact, case-sensitive car name.
     /// </summary>
     public static int LevelEndCoins(string carName, int starCount) {
+
+        if (starCount == 0) {
+            return 0;
+        }
 
         switch (carName)
         {

@@ -4,15 +4,7 @@ using Xunit;
 
 public class LevelTests
 {
-	/// <summary>Boots, chooses the car and the chapter as the menus save them, and starts level n as the replay button does.</summary>
-	static TestGame Level(int number, string mode = "License", int coins = 0)
-	{
-		TestGame game = new TestGame().Run("frames 5");
-		PlayerPrefs.SetString("CurrentCar", "Sedan");
-		PlayerPrefs.SetString("GameMode", mode);
-		PlayerPrefs.SetInt("coinbalance", coins);
-		return game.Run("tap LevelDataManager.RestartLevel " + number, "frames 3");
-	}
+	static TestGame Level(int number, string mode = "License", int coins = 0) { return TestGame.AtLevel(number, mode, coins); }
 
 	static GameManager Manager { get { return GameManager.gameManager; } }
 	static string Scene { get { return SceneManager.GetActiveScene().name; } }

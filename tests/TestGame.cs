@@ -33,6 +33,22 @@ public sealed class TestGame
 		return new TestGame(Data);
 	}
 
+	/// <summary>Boots, chooses the car and the chapter as the menus save them, and starts level n as the replay button does.</summary>
+	public static TestGame AtLevel(int number, string mode = "License", int coins = 0)
+	{
+		TestGame game = new TestGame().Run("frames 5");
+		PlayerPrefs.SetString("CurrentCar", "Sedan");
+		PlayerPrefs.SetString("GameMode", mode);
+		PlayerPrefs.SetInt("coinbalance", coins);
+		return game.Run("tap LevelDataManager.RestartLevel " + number, "frames 3");
+	}
+
+	/// <summary>Starts the level and parks in both spots, which wins it.</summary>
+	public TestGame Win()
+	{
+		return Run("touch", "drive 0", "stay ParkingSpot0", "stay ParkingSpot1", "frames 1");
+	}
+
 	public bool Logged(string text) { return Log.Any(line => line.Contains(text)); }
 
 	public static T Find<T>() where T : Component { return Object.FindObjectOfType<T>(); }
