@@ -48,10 +48,5 @@ namespace SimpleJSON
 		}
 
 		public int AsInt { get { return exists && element.ValueKind == JsonValueKind.Number ? element.GetInt32() : 0; } }
-
-		public string Value
-		{
-			get { return !exists ? string.Empty : element.ValueKind == JsonValueKind.String ? element.GetString() : element.GetRawText(); }
-		}
 	}
 }

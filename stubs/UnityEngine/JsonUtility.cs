@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (not Unity itself): JsonUtility fills public fields (and
-// [SerializeField] ones) from JSON, as Unity's does; System.Text.Json does the parsing.
+// Stand-in for the Unity engine (not Unity itself): JsonUtility fills public fields from JSON, as
+// Unity's does; System.Text.Json does the parsing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,22 +8,14 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
-
 	public static class JsonUtility
 	{
 		public static T FromJson<T>(string json)
 		{
 			object target = Activator.CreateInstance(typeof(T), true);
-			FromJsonOverwrite(json, target);
-			return (T)target;
-		}
-
-		public static void FromJsonOverwrite(string json, object objectToOverwrite)
-		{
 			using (JsonDocument doc = JsonDocument.Parse(json))
-				Fill(objectToOverwrite, doc.RootElement);
+				Fill(target, doc.RootElement);
+			return (T)target;
 		}
 
 		static void Fill(object target, JsonElement json)
@@ -31,9 +23,8 @@ namespace UnityEngine
 			if (json.ValueKind != JsonValueKind.Object) return;
 			for (Type t = target.GetType(); t != null && t != typeof(object) && t != typeof(MonoBehaviour); t = t.BaseType)
 			{
-				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
 				{
-					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 					if (json.TryGetProperty(f.Name, out JsonElement value)) f.SetValue(target, Read(f.FieldType, value, f.GetValue(target)));
 				}
 			}

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (not Unity itself): the object model — Object, GameObject,
 // Component, Behaviour, Transform and RectTransform — with only the members this game calls.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -235,11 +234,9 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Transform parentValue;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -294,14 +291,10 @@ namespace UnityEngine
 		}
 
 		/// <summary>Finds a direct child by name (the old name of Transform.Find).</summary>
-		public Transform FindChild(string childName) { return Find(childName); }
-
-		public Transform Find(string childName)
+		public Transform FindChild(string childName)
 		{
 			return children.FirstOrDefault(c => !c.gameObject.destroyed && c.name == childName);
 		}
-
-		public IEnumerator GetEnumerator() { return children.Where(c => !c.gameObject.destroyed).ToList().GetEnumerator(); }
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 

@@ -19,7 +19,6 @@ namespace UnityEngine
 			public readonly int handle = ++lastHandle;
 			public readonly string name;
 			public readonly List<GameObject> roots = new List<GameObject>();
-			public bool loaded = true;
 			public SceneData(string name) { this.name = name; }
 		}
 
@@ -175,7 +174,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject root in scene.roots.ToList()) DestroyNow(root);
 			scenes.Remove(scene);
-			scene.loaded = false;
 			if (activeScene == scene) activeScene = scenes.FirstOrDefault();
 		}
 		#endregion

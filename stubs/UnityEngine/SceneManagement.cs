@@ -14,8 +14,6 @@ namespace UnityEngine.SceneManagement
 		internal Scene(Runtime.SceneData data) { this.data = data; }
 
 		public string name { get { return data == null ? null : data.name; } }
-		public bool isLoaded { get { return data != null && data.loaded; } }
-		public bool IsValid() { return data != null; }
 		public GameObject[] GetRootGameObjects() { return data == null ? new GameObject[0] : data.roots.ToArray(); }
 	}
 
