@@ -8,7 +8,7 @@ public static class Prefabs
 {
 	class Catalogue
 	{
-		public _CarProperties[] Cars;
+		public _CarProperties[] Cars = null;
 	}
 
 	/// <summary>The car catalogue shipped with the game (src/CarProperties.json).</summary>

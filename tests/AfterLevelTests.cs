@@ -66,7 +66,7 @@ public class AfterLevelTests
 		Assert.True(game.Logged("IAP purchase requested: com.ralnovan.ctd.combo"));
 		Assert.True(game.Logged("Purchase Error: not paid"));
 		Assert.False(RALVENIXGameConstants.ComboPurchased);
-		Assert.False(CarProperties._instance.Cars.Any(car => car._CarName != "Sedan" && car._IsCarUnlocked));
+		Assert.DoesNotContain(CarProperties._instance.Cars, car => car._CarName != "Sedan" && car._IsCarUnlocked);
 		Assert.Equal(0, Balance);
 		Assert.True(game.Logged("alert: No Video Available."));
 	}

@@ -11,7 +11,7 @@ public static class MenuScenes
 
 	public static void Register()
 	{
-		Host.Scene("Main", Main);
+		Host.Scene("Main", Boot);
 		Host.Scene("Intro", IntroScene);
 		Host.Scene("ChapterSelect", ChapterSelectScene);
 		Host.Scene("LevelSelectLicenseTest", LevelSelectScene);
@@ -25,7 +25,7 @@ public static class MenuScenes
 	/// Boot: MainController, one persistent object with the constants, the car catalogue and the
 	/// game-data loader, and the persistent managers.
 	/// </summary>
-	static void Main(string scene)
+	static void Boot(string scene)
 	{
 		new GameObject("MainController", typeof(MainController));
 		GameObject constants = new GameObject("GameConstants", typeof(GameConstants), typeof(RALVENIXGameConstants), typeof(GameDataLoader));

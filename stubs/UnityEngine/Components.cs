@@ -38,7 +38,7 @@ namespace UnityEngine
 
 	public class RuntimeAnimatorController : Object { }
 
-	/// <summary>Remembers the parameters the game sets.</summary>
+	/// <summary>Remembers the parameters the game sets; a trigger reads as a set bool.</summary>
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -48,6 +48,7 @@ namespace UnityEngine
 		public void SetTrigger(string name) { parameters[name] = true; }
 		public void SetBool(string name, bool value) { parameters[name] = value; }
 		public void SetInteger(string name, int value) { parameters[name] = value; }
+		public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
 	}
 
 	public class Rigidbody : Component
