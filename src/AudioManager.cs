@@ -17,10 +17,6 @@ public class AudioManager : MonoBehaviour {
 	public AudioClip levelLoseSound;
 
 	void Awake () {
-		if (aud != null && aud != this) {
-			Destroy (gameObject);
-			return;
-		}
 		aud = this;
 		DontDestroyOnLoad (gameObject);
 	}

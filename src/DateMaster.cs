@@ -10,10 +10,6 @@ public class DateMaster : MonoBehaviour {
 	public static DateMaster instance;
 
 	void Awake () {
-		if (instance != null && instance != this) {
-			Destroy (gameObject);
-			return;
-		}
 		instance = this;
 		DontDestroyOnLoad (gameObject);
 		if (!PlayerPrefs.HasKey ("FirstLaunchDate")) {

@@ -44,10 +44,6 @@ public class GameConstants : MonoBehaviour {
 	public Vector3 playerVelocity;
 
 	void Awake () {
-		if (constants != null && constants != this) {
-			Destroy (gameObject);
-			return;
-		}
 		constants = this;
 		DontDestroyOnLoad (gameObject);
 	}

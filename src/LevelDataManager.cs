@@ -10,10 +10,6 @@ public class LevelDataManager : MonoBehaviour {
 	public static LevelDataManager instance;
 
 	void Awake () {
-		if (instance != null && instance != this) {
-			Destroy (gameObject);
-			return;
-		}
 		instance = this;
 		DontDestroyOnLoad (gameObject);
 	}

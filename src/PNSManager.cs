@@ -13,10 +13,6 @@ public class PNSManager : MonoBehaviour {
 	}
 
 	void Awake () {
-		if (instance != null && instance != this) {
-			Destroy (gameObject);
-			return;
-		}
 		instance = this;
 		DontDestroyOnLoad (gameObject);
 	}

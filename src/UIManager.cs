@@ -58,9 +58,7 @@ public class UIManager : MonoBehaviour {
 		}
 		livesText.text = GameManager.gameManager.currentDamage.ToString ();
 		livesLostText.text = "You lost a life! Lives left: " + GameManager.gameManager.currentDamage;
-		livesLostPanel.SetActive (true);
-		CancelInvoke ("HideLivesLostPanel");
-		Invoke ("HideLivesLostPanel", NotificationSeconds ());
+		ShowForNotificationTime (livesLostPanel, "HideLivesLostPanel");
 	}
 
 	void HideLivesLostPanel () {
@@ -73,9 +71,7 @@ public class UIManager : MonoBehaviour {
 	/// </summary>
 	public void ShowRewardPenaltyNotification (int coins, string reason) {
 		rewardPenaltyText.text = (coins > 0 ? "+" : string.Empty) + coins + " " + reason;
-		rewardPenaltyPanel.SetActive (true);
-		CancelInvoke ("HideRewardPenaltyNotification");
-		Invoke ("HideRewardPenaltyNotification", NotificationSeconds ());
+		ShowForNotificationTime (rewardPenaltyPanel, "HideRewardPenaltyNotification");
 	}
 
 	void HideRewardPenaltyNotification () {
@@ -85,17 +81,18 @@ public class UIManager : MonoBehaviour {
 	public void ShowNotificationPanel (string message, bool isGood) {
 		notificationText.text = message;
 		notificationText.color = isGood ? Color.white : Color.red;
-		notificationPanel.SetActive (true);
-		CancelInvoke ("HideNotificationPanel");
-		Invoke ("HideNotificationPanel", NotificationSeconds ());
+		ShowForNotificationTime (notificationPanel, "HideNotificationPanel");
 	}
 
 	public void HideNotificationPanel () {
 		notificationPanel.SetActive (false);
 	}
 
-	float NotificationSeconds () {
-		return GameManager.gameManager != null ? GameManager.gameManager.notificationTime : 5;
+	/// <summary>Shows the panel until the notificationTime that the road sign set has passed.</summary>
+	void ShowForNotificationTime (GameObject panel, string hideMethod) {
+		panel.SetActive (true);
+		CancelInvoke (hideMethod);
+		Invoke (hideMethod, GameManager.gameManager != null ? GameManager.gameManager.notificationTime : 5);
 	}
 
 	public void ShowGoodText () {
