@@ -24,7 +24,7 @@ public static class AfterLevelScenes
 		interim.carCamera = new GameObject("CarCamera", typeof(Camera));
 		interim.carSpawnPoint = new GameObject("CarSpawnPoint").transform;
 		Ui.Hide(Ui.Fill(interim, ("star", 3)).RateUsPanel);
-		Icons(canvas.AddComponent<DynamicIcons>());
+		MenuScenes.Icons(canvas);
 	}
 
 	static void GameOverScreen(string scene)
@@ -38,13 +38,5 @@ public static class AfterLevelScenes
 		Ui.Fill(upsell);
 		Ui.Hide(upsell.upsellPopup, upsell.purchasedPopup, upsell.chapterUpsellPopup);
 		gameOver.carUpseller = upsell;
-	}
-
-	/// <summary>Car icons named after the catalogue's cars, and a character icon for each passenger.</summary>
-	static void Icons(DynamicIcons icons)
-	{
-		icons.allCarIcons = Prefabs.ReadCatalogue().Select(car => Ui.Sprite(car._CarName + "Icon")).ToList();
-		icons.allCharacterIcons = GameConstants.CrazyCharacter.Distinct().Select(name => Ui.Element(name + "Icon", icons.transform)).ToList();
-		Ui.Fill(icons);
 	}
 }

@@ -59,6 +59,14 @@ public static class MenuScenes
 		Ui.Hide(chapters.permissionPopup, chapters.chapterLockedPopup, chapters.chapterUnlockedPopup, chapters.noInternetPopup);
 	}
 
+	/// <summary>DynamicIcons with an icon sprite for each catalogue car and an icon object for each passenger.</summary>
+	internal static void Icons(GameObject holder)
+	{
+		DynamicIcons icons = Ui.Fill(holder.AddComponent<DynamicIcons>());
+		icons.allCarIcons = Prefabs.ReadCatalogue().Select(car => Ui.Sprite("icon" + car._CarName)).ToList();
+		icons.allCharacterIcons = GameConstants.CrazyCharacter.Distinct().Select(who => Ui.Element("icon" + who, holder.transform)).ToList();
+	}
+
 	/// <summary>
 	/// The three level-select scenes: LevelSelect with its popups hidden. The License one has the level
 	/// popup's dialogue, icons and character blip, and the map with a blip a level; the Academy one has
@@ -75,9 +83,7 @@ public static class MenuScenes
 		Ui.Hide(select.levelStartPopup, select.noInternetPopup, select.noCoinsPopup, select.carPurchasedPopup, select.CarUnlockBlip);
 		if (scene == "LevelSelectLicenseTest")
 		{
-			DynamicIcons icons = Ui.Fill(select.levelStartPopup.AddComponent<DynamicIcons>());
-			icons.allCarIcons = Prefabs.ReadCatalogue().Select(car => Ui.Sprite("icon" + car._CarName)).ToList();
-			icons.allCharacterIcons = GameConstants.CrazyCharacter.Distinct().Select(who => Ui.Element("icon" + who, select.levelStartPopup.transform)).ToList();
+			Icons(select.levelStartPopup);
 			List<Sprite> blipIcons = GameConstants.CrazyCharacter.Distinct().Select(who => Ui.Sprite("blip_" + who.ToLower())).ToList();
 			Ui.Element("Character", select.levelStartPopup.transform).AddComponent<DynamicBlips>().allBlipIcons = blipIcons;
 			GameMap map = new GameObject("GameMap").AddComponent<GameMap>();
