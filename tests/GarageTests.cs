@@ -102,7 +102,7 @@ public class GarageTests
 		_CarProperties[] cars = CarProperties._instance.Cars;
 		cars[4]._UnlockByCoin = false;
 		cars[4]._UnlockByIAP = true;
-		cars[4]._IAP_id = "com.ralnovan.ctd.towtruck";
+		cars[4]._IAP_id = "car.towtruck";
 		cars[5]._UnlockByCoin = false;
 		cars[5]._UnlockByLevel = true;
 		PlayerPrefs.SetInt("coinbalance", 100000);
@@ -112,7 +112,7 @@ public class GarageTests
 		Assert.False(Shown(Garage.CoinsButton));
 		Assert.False(Shown(Garage.SelectCurrentCar));
 		game.Run("tap BaseGarage.IAPPurchaseButton", "frames 10");
-		Assert.True(game.Logged("IAP purchase requested: com.ralnovan.ctd.towtruck"));
+		Assert.True(game.Logged("IAP purchase requested: car.towtruck"));
 		Assert.True(game.Logged("purchase error: not paid"));
 		Assert.False(Prime31.P31Prefs.getBool("CarIsUnlock_TowTruck"));
 		Assert.False(Shown(Garage.SelectCurrentCar));
@@ -130,7 +130,7 @@ public class GarageTests
 		Assert.Equal("30000", Garage.CoinButtonText.text);
 		Assert.Equal(new Vector2(265f, -85f), Garage.CoinsButton.GetComponent<RectTransform>().anchoredPosition);
 		game.Run("tap BaseGarage.IAPPurchaseButton", "frames 2");
-		Assert.True(game.Logged("IAP purchase requested: com.ralnovan.ctd.bus"));
+		Assert.True(game.Logged("IAP purchase requested: car.bus"));
 		Assert.True(Shown(Garage.CoinsButton));
 		Assert.False(Prime31.P31Prefs.getBool("CarIsUnlock_Bus"));
 	}
