@@ -63,7 +63,7 @@ public class AfterLevelTests
 		Assert.True(gameOver.dailyRewardBlip.activeSelf);
 
 		game.Run("tap GameOver.IAP_Combo", "tap GameOver.DoubleYourCoins");
-		Assert.True(game.Logged("IAP purchase requested: com.ralnovan.ctd.combo"));
+		Assert.True(game.Logged("IAP purchase requested: " + RALVENIXGameConstants.IAP_ComboPack));
 		Assert.True(game.Logged("Purchase Error: not paid"));
 		Assert.False(RALVENIXGameConstants.ComboPurchased);
 		Assert.DoesNotContain(CarProperties._instance.Cars, car => car._CarName != "Sedan" && car._IsCarUnlocked);
