@@ -43,6 +43,12 @@ public static class Ui
 		return script;
 	}
 
+	/// <summary>Puts the placeholders under a panel, so hiding the panel hides what it holds.</summary>
+	public static void Nest(GameObject parent, params Component[] children)
+	{
+		foreach (Component child in children) child.transform.SetParent(parent.transform);
+	}
+
 	public static void Hide(params GameObject[] objects)
 	{
 		foreach (GameObject go in objects) go.SetActive(false);

@@ -1,7 +1,6 @@
 // The garage scenes' objects, as the game's scene files hold them: Garage, Deals and DealsCarView.
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 
 public static class GarageScenes
 {
@@ -24,7 +23,7 @@ public static class GarageScenes
 		garage.vehicleBase.SetParent(garageBase);
 		garage.vehicleBaseScales = Enumerable.Repeat(Vector3.one, 15).ToList();
 		Ui.Fill(garage, ("healthBars", 6));
-		Palette(garage.ColorButtonParent, garage.ColorButton_1, garage.ColorButton_2, garage.ColorButton_3, garage.ColorButton_4);
+		Ui.Nest(garage.ColorButtonParent, garage.ColorButton_1, garage.ColorButton_2, garage.ColorButton_3, garage.ColorButton_4);
 		Ui.Hide(garage.CarLockedPopUp, garage.NotEnoughCoinsSlider, garage.ColorSliderPurchase, garage.ColorSliderParent);
 	}
 
@@ -39,7 +38,7 @@ public static class GarageScenes
 	{
 		OrbitCamera();
 		DealsCarView view = Ui.Fill(new GameObject("DealsCarView").AddComponent<DealsCarView>(), ("healthBars", 6));
-		Palette(view.ColorButtonParent, view.ColorButton_1, view.ColorButton_2, view.ColorButton_3, view.ColorButton_4);
+		Ui.Nest(view.ColorButtonParent, view.ColorButton_1, view.ColorButton_2, view.ColorButton_3, view.ColorButton_4);
 		Ui.Hide(view.ColorSliderPurchase);
 	}
 
@@ -51,11 +50,5 @@ public static class GarageScenes
 		camera.tag = "MainCamera";
 		camera.AddComponent<MouseOrbitImproved>().garageBaseObject = garageBase;
 		return garageBase;
-	}
-
-	/// <summary>The four palette buttons sit in their own row, so hiding a button's parent hides only the row.</summary>
-	static void Palette(GameObject row, params Button[] buttons)
-	{
-		foreach (Button button in buttons) button.transform.SetParent(row.transform);
 	}
 }

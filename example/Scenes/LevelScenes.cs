@@ -160,10 +160,10 @@ public static class LevelScenes
 		GameObject hud = new GameObject("HUD");
 		UIManager ui = Ui.Fill(hud.AddComponent<UIManager>(), ("stars", 3));
 		ui.steering = ui.steeringWheel.AddComponent<Steering>();
-		Into(ui.notificationPanel, ui.notificationText.gameObject);
-		Into(ui.rewardPenaltyPanel, ui.rewardPenaltyText.gameObject);
-		Into(ui.livesLostPanel, ui.livesLostText.gameObject);
-		Into(ui.revivePanel, ui.revivePopupText.gameObject, ui.reviveCoinsText.gameObject, ui.reviveVideoButton);
+		Ui.Nest(ui.notificationPanel, ui.notificationText);
+		Ui.Nest(ui.rewardPenaltyPanel, ui.rewardPenaltyText);
+		Ui.Nest(ui.livesLostPanel, ui.livesLostText);
+		Ui.Nest(ui.revivePanel, ui.revivePopupText, ui.reviveCoinsText, ui.reviveVideoButton.transform);
 		Ui.Hide(ui.notificationPanel, ui.rewardPenaltyPanel, ui.livesLostPanel, ui.goodText, ui.revivePanel);
 
 		GamePlay gamePlay = Ui.Fill(hud.AddComponent<GamePlay>());
@@ -173,11 +173,6 @@ public static class LevelScenes
 			Ui.Element(text, levelEnd.loseScreen.transform);
 		Ui.Hide(levelEnd.loseScreen);
 
-	}
-
-	static void Into(GameObject panel, params GameObject[] parts)
-	{
-		foreach (GameObject part in parts) part.transform.SetParent(panel.transform);
 	}
 
 	/// <summary>The railway crossing of levels 40 and 42: its trigger, the two gates and the train.</summary>

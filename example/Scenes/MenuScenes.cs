@@ -53,8 +53,8 @@ public static class MenuScenes
 	static void ChapterSelectScene(string scene)
 	{
 		ChapterSelect chapters = Ui.Fill(new GameObject("ChapterSelect").AddComponent<ChapterSelect>(), ("welcomeScreens", 1));
-		Nest(chapters.chapterLockedPopup, chapters.chapterLockText.gameObject, chapters.chapterLockInfoText.gameObject, chapters.chapterLockPopupIcon.gameObject, chapters.chapterLockBuyCoinsBtn, chapters.chapterLockUnlockNowbtn);
-		Nest(chapters.chapterUnlockedPopup, chapters.chapterUnlockedInfoText.gameObject, chapters.chapterUnlockedPopupIcon.gameObject);
+		Ui.Nest(chapters.chapterLockedPopup, chapters.chapterLockText, chapters.chapterLockInfoText, chapters.chapterLockPopupIcon, chapters.chapterLockBuyCoinsBtn.transform, chapters.chapterLockUnlockNowbtn.transform);
+		Ui.Nest(chapters.chapterUnlockedPopup, chapters.chapterUnlockedInfoText, chapters.chapterUnlockedPopupIcon);
 		Ui.Hide(chapters.welcomeScreens);
 		Ui.Hide(chapters.permissionPopup, chapters.chapterLockedPopup, chapters.chapterUnlockedPopup, chapters.noInternetPopup);
 	}
@@ -115,10 +115,5 @@ public static class MenuScenes
 				Ui.Fill(status, ("star", 3));
 			}
 		}
-	}
-
-	static void Nest(GameObject parent, params GameObject[] children)
-	{
-		foreach (GameObject child in children) child.transform.SetParent(parent.transform);
 	}
 }
