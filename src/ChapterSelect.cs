@@ -616,6 +616,7 @@ public class ChapterSelect : MonoBehaviour
 		chapterLockedPopup.SetActive(value: true);
 		if (chapter == "Academy")
 		{
+			chapterUnlockPopupOption = 1;
 			// Academy shows the full sentence, while Free Drive shows only the number, because its
 			// explanation goes in chapterLockText.
 			chapterLockInfoText.text = $"UNLOCK WITH {RALVENIXGameConstants.UnlockAcademy_Coins} COINS";
@@ -639,6 +640,7 @@ public class ChapterSelect : MonoBehaviour
 			{
 				return;
 			}
+			chapterUnlockPopupOption = 2;
 			chapterLockInfoText.text = RALVENIXGameConstants.UnlockFreeDrive_Coins.ToString();
 			chapterLockPopupIcon.sprite = freeDriveModeSprite;
 			if (ScoreManager.GetCoinBalance() < RALVENIXGameConstants.UnlockFreeDrive_Coins)

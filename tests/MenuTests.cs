@@ -132,6 +132,16 @@ public class MenuTests : IDisposable
 		Assert.True(Prime31.P31Prefs.getBool("IsFreeDriveUnlocked"));
 		game.Run("tap ChapterSelect.OpenFreeDrive", "frames 5");
 		Assert.Equal(new[] { "roadsigns", "Level_free" }, Scenes());
+
+		game.Run("tap Loader.LoadLevel ChapterSelect", "frames 3");
+		chapters = TestGame.Find<ChapterSelect>();
+		PlayerPrefs.SetInt(RALVENIXGameConstants.KEY_COINBALANCE, price + 500);
+		game.Run("tap ChapterSelect.ShowChapterLockedPopup FreeDrive", "tap ChapterSelect.UnlockChapter");
+		Assert.Equal(500, ScoreManager.GetCoinBalance());
+		Assert.Equal(1, RALVENIXGameConstants.IsFreeDriveModeUnlocked);
+		Assert.Equal("Free Drive Mode Unlocked!", chapters.chapterUnlockedInfoText.text);
+		game.Run("tap ChapterSelect.ChapterUnlockedOpenChapter", "frames 2");
+		Assert.Equal("Garage", SceneManager.GetActiveScene().name);
 	}
 
 	[Fact]
