@@ -1146,7 +1146,8 @@ public class BaseGarage : MonoBehaviour {
 			RALVENIXGameConstants.IsColorPickerPurchased = true;
 
 			Color RedColor = new Color (1f, 0f, 0f, 1f);
-
+			// SliderColorApplication applies the slider's colour, which starts at red.
+			ColorFromSlider = RedColor;
 			SliderColorApplication (RedColor);
 
 

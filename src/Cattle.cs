@@ -5,9 +5,9 @@ public class Cattle : MonoBehaviour {
 	public Animator myAnimator;
 	
 	/// <summary>
-	/// Every Cattle listens to one static event, so any car trigger moves all of them.
+	/// Every Cattle listens to one static event while enabled, so any car trigger moves all of them.
 	/// </summary>
-	private void Start() {
+	private void OnEnable() {
         CattleMove.cattleMoveEvent.AddListener(MoveCattle);
     }
 

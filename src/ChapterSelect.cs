@@ -165,27 +165,38 @@ public class ChapterSelect : MonoBehaviour
 		}
 		Time.timeScale = 1f;
 		print("persistentDataPath " + Application.persistentDataPath);
-		// Each cross-promotion slot reads a file stored under persistentDataPath;
-		// File.ReadAllBytes throws if the file is absent, which stops the rest of Start, including
-		// the cars_unlocked user property below.
-		byte[] data = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_1.alsoplay");
-		// The 250x250 size is only a starting size: LoadImage replaces it with the size of the
-		// decoded image.
-		Texture2D texture2D = new Texture2D(250, 250, TextureFormat.RGBA32, false);
-		texture2D.LoadImage(data);
-		alsoPlayImg01.texture = texture2D;
-		byte[] data2 = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_2.alsoplay");
-		Texture2D texture2D2 = new Texture2D(250, 250, TextureFormat.RGBA32, false);
-		texture2D2.LoadImage(data2);
-		alsoPlayImg02.texture = texture2D2;
-		byte[] data3 = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_3.alsoplay");
-		Texture2D texture2D3 = new Texture2D(250, 250, TextureFormat.RGBA32, false);
-		texture2D3.LoadImage(data3);
-		alsoPlayImg03.texture = texture2D3;
-		byte[] data4 = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_4.alsoplay");
-		Texture2D texture2D4 = new Texture2D(250, 250, TextureFormat.RGBA32, false);
-		texture2D4.LoadImage(data4);
-		alsoPlayImg04.texture = texture2D4;
+		// Each cross-promotion slot reads a file stored under persistentDataPath; a slot whose file
+		// has not been downloaded yet keeps the image it has in the scene.
+		if (File.Exists(Application.persistentDataPath + "/alsoPlayImg_1.alsoplay"))
+		{
+			byte[] data = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_1.alsoplay");
+			// The 250x250 size is only a starting size: LoadImage replaces it with the size of the
+			// decoded image.
+			Texture2D texture2D = new Texture2D(250, 250, TextureFormat.RGBA32, false);
+			texture2D.LoadImage(data);
+			alsoPlayImg01.texture = texture2D;
+		}
+		if (File.Exists(Application.persistentDataPath + "/alsoPlayImg_2.alsoplay"))
+		{
+			byte[] data2 = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_2.alsoplay");
+			Texture2D texture2D2 = new Texture2D(250, 250, TextureFormat.RGBA32, false);
+			texture2D2.LoadImage(data2);
+			alsoPlayImg02.texture = texture2D2;
+		}
+		if (File.Exists(Application.persistentDataPath + "/alsoPlayImg_3.alsoplay"))
+		{
+			byte[] data3 = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_3.alsoplay");
+			Texture2D texture2D3 = new Texture2D(250, 250, TextureFormat.RGBA32, false);
+			texture2D3.LoadImage(data3);
+			alsoPlayImg03.texture = texture2D3;
+		}
+		if (File.Exists(Application.persistentDataPath + "/alsoPlayImg_4.alsoplay"))
+		{
+			byte[] data4 = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_4.alsoplay");
+			Texture2D texture2D4 = new Texture2D(250, 250, TextureFormat.RGBA32, false);
+			texture2D4.LoadImage(data4);
+			alsoPlayImg04.texture = texture2D4;
+		}
 		int num = 0;
 		// Cars are counted by their CarIsUnlock_ flags, and the count is sent as a string user
 		// property.
@@ -238,9 +249,8 @@ public class ChapterSelect : MonoBehaviour
 	private Sprite GetSpriteFromResources(string name)
 	{
 		Texture2D texture2D = Resources.Load(name) as Texture2D;
-		// The pivot passed to Sprite.Create is measured in pixels, so it is half the texture's
-		// width and height. A 256x128 texture gives (128, 64).
-		Sprite sprite = Sprite.Create(texture2D, new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(texture2D.width / 2, texture2D.height / 2), 100f);
+		// The pivot passed to Sprite.Create is relative to the rect, so (0.5, 0.5) is its centre.
+		Sprite sprite = Sprite.Create(texture2D, new Rect(0f, 0f, texture2D.width, texture2D.height), new Vector2(0.5f, 0.5f), 100f);
 		return sprite;
 	}
 
@@ -309,7 +319,7 @@ public class ChapterSelect : MonoBehaviour
 	/// </summary>
 	private IEnumerator StartSceneCo(string levelno)
 	{
-		int tempRandomLevel = UnityEngine.Random.Range(0, 1);
+		int tempRandomLevel = UnityEngine.Random.Range(0, 2);
 		yield return new WaitForSeconds(0.1f);
 		if (tempRandomLevel == 0)
 		{
@@ -625,12 +635,14 @@ public class ChapterSelect : MonoBehaviour
 			{
 				chapterLockUnlockNowbtn.SetActive(value: false);
 				chapterLockBuyCoinsBtn.SetActive(value: true);
+				chapterLockText.text = "Sorry, you do not have enough\ncoins to unlock this mode";
 				chapterLockText.gameObject.SetActive(value: true);
 			}
 			else
 			{
 				chapterLockUnlockNowbtn.SetActive(value: true);
 				chapterLockBuyCoinsBtn.SetActive(value: false);
+				chapterLockText.text = "You can now unlock the\nAcademy Mode.";
 				chapterLockText.gameObject.SetActive(value: true);
 			}
 		}

@@ -93,12 +93,6 @@ public class GameManager : MonoBehaviour {
 		}
 
 
-		if (isRaining) {			
-			// Rain is parented to myCar so it follows the car. This needs myCar to be set before
-			// Awake runs.
-			GameObject.Find ("Rain").transform.parent = myCar.transform;		
-		}
-
 		// Load pedestrian fall down animation
 		pedestrianFallDownAnimatorController = Resources.Load ("FallDown") as RuntimeAnimatorController;
 	}
@@ -156,6 +150,12 @@ public class GameManager : MonoBehaviour {
 			myCar = carPrefab.GetComponent<VehicleControl> ();
 			curCar = carPrefab.GetComponent<Cars> ();
 			myCarRigidbody = myCar.GetComponent<Rigidbody> ();
+		}
+
+		if (isRaining) {			
+			// Rain is parented to myCar so it follows the car, once a single-car level has
+			// spawned it.
+			GameObject.Find ("Rain").transform.parent = myCar.transform;		
 		}
 
 
@@ -367,19 +367,19 @@ public class GameManager : MonoBehaviour {
 						if (curCar.steeringWheel != null) {
 							curCar.steeringWheel.localEulerAngles = new Vector3 (curCar.steeringWheel.localEulerAngles.x, curCar.steeringWheel.localEulerAngles.y, -myCar.steer * 200);
 
-							// Past 180 degrees either way, the wheel is set to plus or minus 200
-							// degrees.
+							// Past 180 degrees either way, the wheel is set to minus or plus 200
+							// degrees, on the side it is drawn.
 							if(myCar.steer *200> 180)
 							{
 								curCar.steeringWheel.localEulerAngles = new Vector3 (curCar.steeringWheel.localEulerAngles.x, 
 									curCar.steeringWheel.localEulerAngles.y, 
-									200);
+									-200);
 							}
 							if(myCar.steer *200< -180)
 							{
 								curCar.steeringWheel.localEulerAngles = new Vector3 (curCar.steeringWheel.localEulerAngles.x, 
 									curCar.steeringWheel.localEulerAngles.y, 
-									-200);
+									200);
 							}
 						}
 					}
@@ -1454,12 +1454,12 @@ public class GameManager : MonoBehaviour {
 
 	/// <summary>
 	/// Sends EnablePointer to the selected car when manualSelect is set, and otherwise to
-	/// tempObject.
+	/// tempObject, the car being driven.
 	/// </summary>
 	public void _displayPointer(Transform obj){
 		Debug.Log("it came to display");
 		if (!manualSelect) {
-
+			tempObject = myCar.gameObject;
 			tempObject.SendMessage ("EnablePointer", obj);
 		} else {
 			carsContainer.allCars[carCounter].SendMessage ("EnablePointer",obj);
@@ -1487,34 +1487,34 @@ public class GameManager : MonoBehaviour {
 		if ((Time.timeSinceLevelLoad >= 0 && Time.timeSinceLevelLoad <= 30))
 		{
 			return "0 - 30";
-		} else if ((Time.timeSinceLevelLoad >= 31f && Time.timeSinceLevelLoad <= 60f))
+		} else if ((Time.timeSinceLevelLoad > 30f && Time.timeSinceLevelLoad <= 60f))
 		{
 			return "31 - 60";
-		}else if ((Time.timeSinceLevelLoad >= 61 && Time.timeSinceLevelLoad <= 90))
+		}else if ((Time.timeSinceLevelLoad > 60 && Time.timeSinceLevelLoad <= 90))
 		{
 			return "61 - 90";
 		}
-		else if ((Time.timeSinceLevelLoad >= 91 && Time.timeSinceLevelLoad <= 120))
+		else if ((Time.timeSinceLevelLoad > 90 && Time.timeSinceLevelLoad <= 120))
 		{
 			return "91 - 120";
 		}
-		else if ((Time.timeSinceLevelLoad >= 121 && Time.timeSinceLevelLoad <= 150))
+		else if ((Time.timeSinceLevelLoad > 120 && Time.timeSinceLevelLoad <= 150))
 		{
 			return "121 - 150";
 		}
-		else if ((Time.timeSinceLevelLoad >= 151 && Time.timeSinceLevelLoad <= 180))
+		else if ((Time.timeSinceLevelLoad > 150 && Time.timeSinceLevelLoad <= 180))
 		{
 			return "151 - 180";
 		}
-		else if ((Time.timeSinceLevelLoad >= 181 && Time.timeSinceLevelLoad <= 210))
+		else if ((Time.timeSinceLevelLoad > 180 && Time.timeSinceLevelLoad <= 210))
 		{
 			return "181 - 210";
 		}
-		else if ((Time.timeSinceLevelLoad >= 211 && Time.timeSinceLevelLoad <= 240))
+		else if ((Time.timeSinceLevelLoad > 210 && Time.timeSinceLevelLoad <= 240))
 		{
 			return "211 - 240";
 		}
-		else if ((Time.timeSinceLevelLoad >= 241 && Time.timeSinceLevelLoad <= 270))
+		else if ((Time.timeSinceLevelLoad > 240 && Time.timeSinceLevelLoad <= 270))
 		{
 			return "241 - 270";
 		}else if ((Time.timeSinceLevelLoad >= 270 && Time.timeSinceLevelLoad <= 300))

@@ -188,28 +188,28 @@ public class GameMap : MonoBehaviour
                 int vacantLevel = 0;
                 // The pick range grows with games completed: up to 5 games picks from the first 5
                 // pool entries, 6 to 10 from 10, 11 to 15 from 20, and 16 to 20 from 30. Later
-                // picks use the whole pool. The pool must hold at least that many entries.
+                // picks use the whole pool; a smaller pool narrows the range to its size.
                 if(RALVENIXGameConstants.gamesCompleted<=5) {
-                    vacantLevel = Random.Range(0, 5);
+                    vacantLevel = Random.Range(0, Mathf.Min(5, unlockedLevels.Count));
                 }
                 else if(RALVENIXGameConstants.gamesCompleted>5 
                     && RALVENIXGameConstants.gamesCompleted<=10) {
-                    vacantLevel = Random.Range(0, 10);
+                    vacantLevel = Random.Range(0, Mathf.Min(10, unlockedLevels.Count));
                 }
                 else if(RALVENIXGameConstants.gamesCompleted>10 
                     && RALVENIXGameConstants.gamesCompleted<=15) {
-                    vacantLevel = Random.Range(0, 20);
+                    vacantLevel = Random.Range(0, Mathf.Min(20, unlockedLevels.Count));
                 }
                 else if(RALVENIXGameConstants.gamesCompleted>15 
                     && RALVENIXGameConstants.gamesCompleted<=20) {
-                    vacantLevel = Random.Range(0, 30);
+                    vacantLevel = Random.Range(0, Mathf.Min(30, unlockedLevels.Count));
                 }
                 else {
                     vacantLevel = Random.Range(0, unlockedLevels.Count);
                 }
 
 				allLevelBlips[unlockedLevels[vacantLevel]].GetComponent<RectTransform>().position 
-					= allBlipLocations[i].position;
+					= allBlipLocations[currentOccupiedLocations[i]].position;
 
 				// A level without a car gets a random unlocked car; an assigned car is kept.
 				if(GameConstants.CrazyCarName[unlockedLevels[vacantLevel]] == string.Empty) {
@@ -233,7 +233,7 @@ public class GameMap : MonoBehaviour
 				int lockedLevel = Random.Range(0, lockedLevels.Count);
 
 				allLevelBlips[lockedLevels[lockedLevel]].GetComponent<RectTransform>().position 
-					= allBlipLocations[i].position;
+					= allBlipLocations[currentOccupiedLocations[i]].position;
 			}
 		}
 	}
@@ -270,7 +270,7 @@ public class GameMap : MonoBehaviour
 
         RALVENIXGameConstants.LevelPositions = currentLevelPositions;
 
-		for(int i = 0; i < maxVisibleLevels; i++)
+		for(int i = 0; i < gottenLevels.Count; i++)
 		{
 			int defaultLocIndex = 0;
 			bool isContinueRandom = true;
@@ -284,8 +284,7 @@ public class GameMap : MonoBehaviour
 					isContinueRandom = false;
 				}
 			}
-			// gottenLevels holds 1-based level numbers, and the blip list is 0-based. With fewer
-			// unstarred levels than maxVisibleLevels this index throws.
+			// gottenLevels holds 1-based level numbers, and the blip list is 0-based.
 			defaultLevelBlip = gottenLevels[i]-1;
 
             Dictionary<int, int> currentLevelPositionsInstance = RALVENIXGameConstants.LevelPositions;
@@ -295,8 +294,9 @@ public class GameMap : MonoBehaviour
                 currentLevelPositionsInstance.Add(defaultLevelBlip + 1, defaultLocIndex);
             }
             else {
-                // A level already in LevelPositions goes back to its saved location, yet the slot
-                // drawn above stays marked occupied.
+                // A level already in LevelPositions goes back to its saved location, and the slot
+                // drawn above is freed again.
+                isLocationOccupied[defaultLocIndex] = false;
                 allLevelBlips[defaultLevelBlip].GetComponent<RectTransform>().position = allBlipLocations[(currentLevelPositionsInstance[defaultLevelBlip+1])].position;
                 allLevelBlips[defaultLevelBlip].SetActive(true);
 

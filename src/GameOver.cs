@@ -682,7 +682,7 @@ public class GameOver : MonoBehaviour {
 	{
 		 Texture2D _texCur = Resources.Load(name) as Texture2D;
 		
-		 Sprite sprite = Sprite.Create(_texCur, new Rect(0, 0, _texCur.width, _texCur.height), new Vector2(_texCur.width / 2, _texCur.height / 2),100.0f);
+		 Sprite sprite = Sprite.Create(_texCur, new Rect(0, 0, _texCur.width, _texCur.height), new Vector2(0.5f, 0.5f),100.0f);
 		
 		return sprite;
 	}
@@ -741,7 +741,7 @@ public class GameOver : MonoBehaviour {
 
   IEnumerator StartSceneCo(string levelno)
   {
-    int tempRandomLevel = Random.Range(0, 1);
+    int tempRandomLevel = Random.Range(0, 2);
     yield return new WaitForSeconds(0.1f);
     if (tempRandomLevel == 0)
     {
@@ -778,8 +778,8 @@ public class GameOver : MonoBehaviour {
 		RateUsPanel.SetActive(false);
 		if (Application.internetReachability != NetworkReachability.NotReachable) {
 			Application.OpenURL (RALVENIXGameConstants.RateUsLink);
-		} else {
 			RALVENIXGameConstants.RateUsDone = true;
+		} else {
 			EtceteraAndroid.showAlert ("NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 		}
 	}
@@ -819,6 +819,11 @@ public class GameOver : MonoBehaviour {
 			for (int i = 0; i < CarProperties._instance.Cars.Length; i++) {
 
 				_CarPopUpshown.Add (RALVENIXGameConstants.isCarUnlockPopUpShown [i]);
+			}
+		} else {
+			// With the combo bought, every car's popup counts as shown.
+			for (int i = 0; i < CarProperties._instance.Cars.Length; i++) {
+				_CarPopUpshown.Add (true);
 			}
 		}
 		int popUpValue = 0;
@@ -860,7 +865,10 @@ public class GameOver : MonoBehaviour {
 		#endif
 
 		RALVENIXGameConstants.isRewardedScreenOpen = true;
-		RALVENIXGameConstants.RewardStoredDate = now;
+		// now stays unset until the world clock has answered; the stored date is kept till then.
+		if (now != System.DateTime.MinValue) {
+			RALVENIXGameConstants.RewardStoredDate = now;
+		}
 		dailyRewardBlip.SetActive (false);
 		if (FindObjectOfType<NiobiumStudios.DailyRewardsInterface> () == null) {
 			RALVENIXGameConstants.ShowingDailyRewardsFromFreeGift = true;

@@ -204,10 +204,8 @@ public class InterimScreen : MonoBehaviour {
 		RateUsPanel.SetActive(false);
 		if(Application.internetReachability != NetworkReachability.NotReachable) {
 			Application.OpenURL(RALVENIXGameConstants.RateUsLink);
-		} else {
-			// RateUsDone is set only on the offline path; a successful OpenURL leaves it
-			// unchanged.
 			RALVENIXGameConstants.RateUsDone=true;
+		} else {
 			EtceteraAndroid.showAlert ("NO INTERNET CONNECTION.","YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.","OK");
 		}
 	}
@@ -275,12 +273,11 @@ public class InterimScreen : MonoBehaviour {
 						}
 					}
 
-					// Every car the balance now covers is saved as shown, including cars it does
-					// not cover being stored as false, so this write replaces the whole saved
-					// array instead of merging with it.
+					// Every car the balance now covers is saved as shown, and cars already marked
+					// shown stay so.
 					bool[] _data = new bool[CarProperties._instance.Cars.Length];
 					for (int i = 0; i < CarProperties._instance.Cars.Length; i++) {
-						if (ScoreManager.GetCoinBalance () >= CarProperties._instance.Cars [i].CoinValue) {
+						if (_CarPopUpshown [i] || ScoreManager.GetCoinBalance () >= CarProperties._instance.Cars [i].CoinValue) {
 							_data [i] = true;
 						}
 					}

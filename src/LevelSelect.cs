@@ -198,6 +198,10 @@ public class LevelSelect : MonoBehaviour
 	public void StartLevel ()
 	{
 		string levelStr = inputLevelNo.text;
+		// Only a typed level number from 1 to the last level starts one.
+		int typedLevelNo;
+		if (!int.TryParse (levelStr, System.Globalization.NumberStyles.None, null, out typedLevelNo) || typedLevelNo < 1 || typedLevelNo > GameConstants.CrazyCarName.Length)
+			return;
 		// Typed input "7" becomes "Level_1_7".
 		levelStr = "Level_1_" + levelStr;
 

@@ -16,6 +16,7 @@ public class MinSpeedLimit : MonoBehaviour {
 	private VehicleControl car;
 	private string[] texts = new string[] {"Careful! You’ll ruin the car.", "Ouch! We could’ve gotten hurt."};
 	private string reason="Don't break the speed limit! max";
+	private string minReason="Don't break the speed limit! min";
 	// Use this for initialization
 	void Start () {
 		noDamagepurchased=GameConstants.ComboPurchased;
@@ -26,16 +27,11 @@ public class MinSpeedLimit : MonoBehaviour {
 				msg2="Careful! You’re down to last life.";
 			}
 			else{
-				// Random.Range with int bounds excludes the upper bound, so Range(0, 1) always
-				// returns 0.
-				msg1=texts[UnityEngine.Random.Range(0, 1)];
+				msg1=texts[UnityEngine.Random.Range(0, texts.Length)];
 				msg2="Careful! You’re down to last life.";
 			}
+			car = GameManager.gameManager.myCar;
 		}
-
-
-
-		car = GameManager.gameManager.myCar;
 	}
 
 
@@ -61,7 +57,7 @@ public class MinSpeedLimit : MonoBehaviour {
 					}
 					CustomPlayerController player = GameManager.gameManager.myCar.GetComponent<CustomPlayerController> ();
 					if (UIManager.ui != null) {
-						UIManager.ui.ShowRewardPenaltyNotification (-RALVENIXGameConstants.RoadSignsCoinsPenalty, reason);
+						UIManager.ui.ShowRewardPenaltyNotification (-RALVENIXGameConstants.RoadSignsCoinsPenalty, minReason);
 					}
 
 					GameManager.gameManager.ignoredRule = true;

@@ -18,9 +18,7 @@ public class PedestrianRoadSign : MonoBehaviour {
 	}
 
 	public void StartPedestrian(){
-		// "walking" is set here as a trigger but as a bool elsewhere, so the Animator parameter
-		// type decides which calls take effect.
-		animator.SetTrigger ("walking");
+		animator.SetBool ("walking",true);
 
 	}
 	public void StopPedestrin(){

@@ -1330,8 +1330,7 @@ using System.Linq;
 
             set 
             {
-                if (PlayerPrefsX.GetIntArray("averageVehicleEarnings") != null && PlayerPrefsX.GetIntArray("averageVehicleEarnings").Length > 0)
-                    PlayerPrefsX.SetIntArray("averageVehicleEarnings", value);
+                PlayerPrefsX.SetIntArray("averageVehicleEarnings", value);
             }
         }
 

@@ -35,8 +35,9 @@ public class SeamlessLevelManager : MonoBehaviour {
 				GameConstants.constants.playerVelocity = col.transform.parent.parent.GetComponent<Rigidbody>().velocity;
 
 				UnityEngine.Application.LoadLevelAsync("cityday");
-				// Build index 140 is loaded additively on top of the level that is loading.
-				UnityEngine.Application.LoadLevelAdditive(140);
+				// Build index 140 is queued after the city's load, so it is added on top of the
+				// loaded city instead of being replaced by it.
+				UnityEngine.Application.LoadLevelAdditiveAsync(140);
 				return;
 			}
 			if(createCity){

@@ -24,11 +24,11 @@ public class SpeedLimits : MonoBehaviour {
 				msg2="Careful! You’re down to last life.";
 			}
 			else{
-				msg1=texts[UnityEngine.Random.Range(0, 1)];
+				msg1=texts[UnityEngine.Random.Range(0, texts.Length)];
 				msg2="Careful! You’re down to last life.";
 			}
+			car = GameManager.gameManager.myCar;
 		}
-		car = GameManager.gameManager.myCar;
 	}
 	
 	// Update is called once per frame

@@ -28,7 +28,7 @@ public class StopSign : MonoBehaviour {
 				msg2="Careful! You’re down to last life.";
 			}
 			else{
-				msg1=texts[UnityEngine.Random.Range(0, 1)];
+				msg1=texts[UnityEngine.Random.Range(0, texts.Length)];
 				msg2="Careful! You’re down to last life.";
 			}
 		}

@@ -25,7 +25,7 @@ public class StopSign1 : MonoBehaviour {
 				msg2="Careful! You’re down to last life.";
 			}
 			else{
-				msg1=texts[UnityEngine.Random.Range(0, 1)];
+				msg1=texts[UnityEngine.Random.Range(0, texts.Length)];
 				msg2="Careful! You’re down to last life.";
 			}
 		}

@@ -18,7 +18,7 @@ public class UTurn : MonoBehaviour {
 				msg1="Watch it! You’ll lose a life if you don’t follow the road sign.";
 				msg2="Careful! You’re down to last life.";
 			}else{
-				msg1=texts[UnityEngine.Random.Range(0, 1)];
+				msg1=texts[UnityEngine.Random.Range(0, texts.Length)];
 				msg2="Watch it! You’ll lose a life when you miss the road sign.";
 			}
 		}
@@ -48,9 +48,8 @@ public class UTurn : MonoBehaviour {
 			GameConstants.signaldemage++;
 			GameManager.gameManager.notificationTime =5;
 
-			// With maxDamage 4 this shows msg1 on every hit, and the checks below can show a
-			// second panel.
-			if(GameManager.gameManager.currentDamage==3 || GameManager.gameManager.maxDamage==4){
+			// msg1 is shown with 4, 3 or 2 lives left, and msg2 on the last life.
+			if(GameManager.gameManager.currentDamage==3 || GameManager.gameManager.currentDamage==4){
 				UIManager.ui.ShowNotificationPanel (msg1, false);
 			}
 			if(GameManager.gameManager.currentDamage==2){

@@ -34,6 +34,11 @@ public class LevelTests
 		game.Run("touch", "steer 100");
 		Assert.Equal(GameManager.AllGameStates.INGAME, manager.currentGameState);
 		Assert.True(manager.myCar.steer > 0);
+		// Button steering turned all the way keeps the wheel on the side it is drawn.
+		manager.currentDriveLocal = GameManager.allDrivesLocal.BUTTONS;
+		manager.buttonSensitivity = 10;
+		game.Run("frames 1");
+		Assert.Equal(-200f, manager.curCar.steeringWheel.localEulerAngles.z);
 
 		Park(game);
 		Assert.Equal("InterimScreen", Scene);
@@ -111,6 +116,7 @@ public class LevelTests
 	public void Parking_spots_count_only_while_playing_stopped_and_in_order()
 	{
 		TestGame game = Level(3).Run("drive 0", "stay ParkingSpot0");
+		Manager.allParkings[1].showReversePointer = true;
 		Assert.True(Manager.allParkings[0].enabled);
 
 		game.Run("touch", "drive 10", "stay ParkingSpot0");
@@ -157,7 +163,7 @@ public class LevelTests
 
 		game.Run("drive 14", "stay MinSpeedLimit");
 		Assert.Equal(2, Manager.currentDamage);
-		Assert.Equal("-2 Don't break the speed limit! max", TextOf("rewardPenaltyText"));
+		Assert.Equal("-2 Don't break the speed limit! min", TextOf("rewardPenaltyText"));
 		game.Run("drive 31", "stay MaxSpeedLimit");
 		Assert.Equal(1, Manager.currentDamage);
 	}

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -43,6 +44,7 @@ public class MenuTests : IDisposable
 		Assert.False(intro.exitGamePanel.activeSelf);
 		game.Run("key escape", "tap Intro.ExitGameNo");
 		Assert.False(intro.exitGamePanel.activeSelf);
+		Assert.False(RALVENIXGameConstants.isExitGamePopupActive);
 		Assert.Equal(1, PlayerPrefs.GetInt("Conseq_Days_Played"));
 
 		game.Run("tap Intro.ExitGameYes");
@@ -73,7 +75,11 @@ public class MenuTests : IDisposable
 	[Fact]
 	public void ChapterSelect_welcomes_and_asks_for_permission_once_then_opens_the_chapters()
 	{
-		TestGame game = AtChapterSelect();
+		// A fresh install has not downloaded the cross-promotion images yet.
+		TestGame game = new TestGame().Run("frames 15");
+		foreach (string promo in Directory.GetFiles(game.Data, "*.alsoplay")) File.Delete(promo);
+		game.Run("tap Intro.TapToContinue", "frames 3");
+		Assert.True(game.Logged("user property cars_unlocked=1"));
 		ChapterSelect chapters = TestGame.Find<ChapterSelect>();
 		Assert.True(chapters.welcomeScreens[0].activeSelf);
 		Assert.True(chapters.permissionPopup.activeSelf);
@@ -248,6 +254,14 @@ public class MenuTests : IDisposable
 		Assert.All(level5.star, s => Assert.Same(level5.StarOff, s.GetComponent<Image>().sprite));
 	}
 
+	/// <summary>The levels whose blips stand on a location, each of which must be one drawn as occupied.</summary>
+	static int[] PlacedLevels(GameMap map)
+	{
+		int[] placed = Enumerable.Range(0, map.allLevelBlips.Count).Where(level => map.allBlipLocations.Any(l => l.position == map.allLevelBlips[level].transform.position)).ToArray();
+		Assert.All(placed, level => Assert.True(map.isLocationOccupied[map.allBlipLocations.FindIndex(l => l.position == map.allLevelBlips[level].transform.position)]));
+		return placed;
+	}
+
 	[Fact]
 	public void The_map_places_level_1_alone_at_first_then_unlocked_levels_with_unlocked_cars()
 	{
@@ -261,12 +275,18 @@ public class MenuTests : IDisposable
 		RALVENIXGameConstants.isSecondLevelPlayed = true;
 		RALVENIXGameConstants.gamesCompleted = 2;
 		game.Run("tap LevelSelect.BackButton", "frames 2", "tap ChapterSelect.OpenChapter License", "frames 2");
-		map = TestGame.Find<GameMap>();
-		for (int i = 0; i < 3; i++)
+		int[] placed = PlacedLevels(TestGame.Find<GameMap>());
+		Assert.Equal(3, placed.Count(level => GameConstants.CrazyCarName[level] == "Sedan"));
+		Assert.All(placed.Where(level => GameConstants.CrazyCarName[level] == "Sedan"), level => Assert.InRange(level, 0, 40));
+
+		// Twenty wins, on levels 1 to 20, leave fewer unstarred Sedan levels than the pick range of 30.
+		RALVENIXGameConstants.gamesCompleted = 20;
+		for (int n = 1; n <= 20; n++) PlayerPrefs.SetInt(RALVENIXGameConstants.KEY_LEVELSTARS + "License_1_" + n, 1);
+		for (int visit = 0; visit < 3; visit++)
 		{
-			int level = map.allLevelBlips.FindIndex(b => b.transform.position == map.allBlipLocations[i].position);
-			Assert.InRange(level, 0, 40);
-			Assert.Equal("Sedan", GameConstants.CrazyCarName[level]);
+			game.Run("tap LevelSelect.BackButton", "frames 2", "tap ChapterSelect.OpenChapter License", "frames 2");
+			placed = PlacedLevels(TestGame.Find<GameMap>());
+			Assert.Equal(3, placed.Count(level => GameConstants.CrazyCarName[level] == "Sedan" && level >= 20));
 		}
 	}
 }

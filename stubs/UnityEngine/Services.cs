@@ -106,6 +106,12 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(string name) { return SceneManager.LoadSceneAsync(name); }
 
 		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return SceneManager.LoadSceneAsync(name, LoadSceneMode.Additive); }
+
+		public static AsyncOperation LoadLevelAdditiveAsync(int index)
+		{
+			LoadLevelAdditive(index);
+			return null;
+		}
 	}
 
 	public static class Debug
