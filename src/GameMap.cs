@@ -70,7 +70,7 @@ public class GameMap : MonoBehaviour
 		}
 
 		if(condition) {
-			for(int i = 1; i <= 90; i++) {
+			for(int i = 1; i <= GameConstants.LevelCount; i++) {
 				P31Prefs.setInt(RALVENIXGameConstants.KEY_LEVELSTARS + "License_1_" + i.ToString(),0);
 				Debug.Log("Score: " + ScoreManager.GetStarsFor(i));
 			}

@@ -150,7 +150,7 @@ public class GameOver : MonoBehaviour {
 
 		GAHelper.LogEvent("gameplay", "gplay_count", RALVENIXGameConstants.GamePlayCounter);
 
-		if (!ScoreManager.isNextLevelUnlocked (GameManager.gameManager.thisLevelNumber) && GameManager.gameManager.thisLevelNumber != 90) {
+		if (!ScoreManager.isNextLevelUnlocked (GameManager.gameManager.thisLevelNumber) && GameManager.gameManager.thisLevelNumber != GameConstants.LevelCount) {
 			nextButton.GetComponent<Button> ().interactable = false;
 		}
 		if( RALVENIXGameConstants.GameMode == "FreeDrive")
