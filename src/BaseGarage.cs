@@ -226,7 +226,7 @@ public class BaseGarage : MonoBehaviour {
 
 		carSpawnPoint.position = new Vector3( carSpawnPoint.position.x , 1.5f , carSpawnPoint.position.z );
 
-		CurrentVisibleCar = Instantiate (Resources.Load ("CarsPrefab/" +LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName.ToString ()), carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
+		CurrentVisibleCar = Instantiate (Resources.Load ("CarsPrefab/" +LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName), carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
 
 		CurrentVisibleCar.transform.parent = Camera.main.GetComponent<MouseOrbitImproved> ().garageBaseObject;
 		currentVehicleType = vehicleType.car;
@@ -377,7 +377,7 @@ public class BaseGarage : MonoBehaviour {
 
 	carSpawnPoint.position = new Vector3( carSpawnPoint.position.x , 1.5f , carSpawnPoint.position.z );
 
-	CurrentVisibleCar = Instantiate (Resources.Load ("CarsPrefab/" +LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName.ToString ()), carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
+	CurrentVisibleCar = Instantiate (Resources.Load ("CarsPrefab/" +LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName), carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
 
 	CurrentVisibleCar.transform.parent = Camera.main.GetComponent<MouseOrbitImproved> ().garageBaseObject;
 
@@ -622,7 +622,7 @@ public class BaseGarage : MonoBehaviour {
 		Destroy (CurrentVisibleCar);
 		ResetBase ();
 		carSpawnPoint.position = new Vector3( carSpawnPoint.position.x , 1.5f , carSpawnPoint.position.z );
-		CurrentVisibleCar =  Instantiate(Resources.Load("CarsPrefab/" +LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName.ToString()),carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
+		CurrentVisibleCar =  Instantiate(Resources.Load("CarsPrefab/" +LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName),carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
 		CurrentVisibleCar.transform.parent = Camera.main.GetComponent<MouseOrbitImproved> ().garageBaseObject;
 		int  ColNum = 0;
 		ColNum = PlayerPrefs.GetInt("CurrentColorOf_" + LocalGarageOrder [RALVENIXGameConstants.Last_Current_Index]._CarName);
@@ -725,7 +725,7 @@ public class BaseGarage : MonoBehaviour {
 
 		ResetBase ();
 		carSpawnPoint.position = new Vector3( carSpawnPoint.position.x , 1.5f , carSpawnPoint.position.z );
-		CurrentVisibleCar =  Instantiate(Resources.Load("CarsPrefab/" +LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName.ToString()),carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
+		CurrentVisibleCar =  Instantiate(Resources.Load("CarsPrefab/" +LocalGarageOrder[RALVENIXGameConstants.Last_Current_Index]._CarName),carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
 		CurrentVisibleCar.transform.parent = Camera.main.GetComponent<MouseOrbitImproved> ().garageBaseObject;
 
 

@@ -510,7 +510,7 @@ public class GameManager : MonoBehaviour {
 
 
 				Dictionary<string, string> levelend = new Dictionary<string, string>();
-				levelend.Add("Vehicle ",(UnityEngine.Object.FindObjectOfType<Cars>().carName).ToString());
+				levelend.Add("Vehicle ",UnityEngine.Object.FindObjectOfType<Cars>().carName);
 				// Maps the remaining damage allowance to a crash count for analytics: 2 means the
 				// first crash, 1 the second and 0 the third.
 				if (currentDamage == 2) {
@@ -529,7 +529,7 @@ public class GameManager : MonoBehaviour {
 					GameConstants.constants.currentMode == GameConstants.Modes.Snow ||
 					GameConstants.constants.currentMode == GameConstants.Modes.Rain || 
 					isFreeMode || 
-					GameConstants.constants.currentMode == GameConstants.Modes.Road_Signs?true:false) {
+					GameConstants.constants.currentMode == GameConstants.Modes.Road_Signs) {
 					levelend.Add("Reason to lose ",GameConstants.signaldemage.ToString()+"+"+GameConstants.citydamage.ToString());
 				} else if(timeRemaining <= 0&&hasTimer){
 					levelend.Add("Reason to lose ","Out of time");
@@ -980,7 +980,7 @@ public class GameManager : MonoBehaviour {
 
 
 			Dictionary<string, string> levelwin = new Dictionary<string, string>();
-			levelwin.Add("Vehicle ",(UnityEngine.Object.FindObjectOfType<Cars>().carName).ToString());
+			levelwin.Add("Vehicle ",UnityEngine.Object.FindObjectOfType<Cars>().carName);
 			if (GameConstants.camCounter == 1) {
 				levelwin.Add ("Camera view ", "Dash view");
 			} else if (GameConstants.camCounter == 2) {

@@ -313,7 +313,7 @@ public class InterimScreen : MonoBehaviour {
 
 	void ShowCarWithinRangePopup() {
 		string carName = string.Empty;
-		carName = ((CarProperties._instance.Cars[nearestCarAvailableNum])._CarName).ToString();
+		carName = CarProperties._instance.Cars[nearestCarAvailableNum]._CarName;
 
 		GameObject _car = Instantiate(Resources.Load("CarsPrefab/" + carName), carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
 		_car.transform.FindChild ("Interior").gameObject.SetActive (false);
@@ -410,7 +410,7 @@ public class InterimScreen : MonoBehaviour {
 							if (!(_cars [num - 1])._IsCarUnlocked) { 
 								if (_cars [num - 1]._UnlockByIAP) {
 									string carName = string.Empty;
-									carName = ((_cars [num - 1]))._CarName.ToString ();
+									carName = _cars [num - 1]._CarName;
 									InstantiateCar (carName);
 									RALVENIXGameConstants.Last_Current_Index	= (num - 1);
 									// The counter moves past the shown slot and wraps after 11, so
@@ -428,7 +428,7 @@ public class InterimScreen : MonoBehaviour {
 						for (int k = 0; k < _cars.Count; k++) {
 								if (!(_cars [k])._IsCarUnlocked) { 
 									if (_cars [k]._UnlockByIAP) {
-										InstantiateCar ((_cars [k])._CarName.ToString());
+										InstantiateCar (_cars [k]._CarName);
 										RALVENIXGameConstants.InterimScreenGarageCarCounter = 0;
 									// This branch stores _CarNumbInGarage, while the branch above
 									// stores the list index num - 1.

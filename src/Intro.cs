@@ -113,7 +113,7 @@ public class Intro : MonoBehaviour {
 		print ("No of days : "+DateMaster.instance.returnDays());
 
 		GAHelper.LogEvent ("session_count","Session",RALVENIXGameConstants.SessionCounter);
-		GAHelper.LogEvent("install_day","day_count",(int)(DateMaster.instance.returnDays()));
+		GAHelper.LogEvent("install_day","day_count",(int)DateMaster.instance.returnDays());
 
 		// Both branches go to ChapterSelect, so whether a character was chosen does not change the
 		// route.

@@ -26,7 +26,7 @@ public class PedestrianRoadSign : MonoBehaviour {
 	}
 
 	void OnTriggerEnter(Collider col){
-		print (("pedestrian collided with "+col.gameObject.tag+" "+col.gameObject.name));
+		print ("pedestrian collided with "+col.gameObject.tag+" "+col.gameObject.name);
 		if(col.gameObject.tag=="Stop"){
 			StopPedestrin ();
 			// Movement scripts are disabled together with the animation so the pedestrian stays

@@ -541,7 +541,7 @@ using System.Linq;
             {
                 if (GameMode != "FreeDrive")
                 {
-                    return PlayerPrefs.GetString("LastUnlockedLevel", "1").ToString();
+                    return PlayerPrefs.GetString("LastUnlockedLevel", "1");
                 }
 
                 else
@@ -551,7 +551,7 @@ using System.Linq;
             }
             set
             {
-                PlayerPrefs.SetString("LastUnlockedLevel", value.ToString());
+                PlayerPrefs.SetString("LastUnlockedLevel", value);
                 PlayerPrefs.Save();
             }
         }
