@@ -126,7 +126,6 @@ public class ChapterSelect : MonoBehaviour
 	private void Start()
 	{
 		coinBalance.text = ScoreManager.GetCoinBalance().ToString();
-		string currentlyChosenCharacter = RALVENIXGameConstants.CurrentlyChosenCharacter;
 		// On a first run, CurrentCar is set to the name of the car whose _CarNumbInGarage is 0. If
 		// several cars have 0, the last one wins; if none has 0, no key is written but
 		// Last_Current_Index is still set to 0.
@@ -469,7 +468,6 @@ public class ChapterSelect : MonoBehaviour
 		}
 		else
 		{
-			string[] button = new string[1] { "OK" };
 			Prime31.EtceteraAndroid.showAlert("NO INTERNET CONNECTION.", "YOU ARE NOT CONNECTED TO INTERNET. TRY AGAIN LATER.", "OK");
 		}
 	}

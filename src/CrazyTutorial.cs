@@ -47,8 +47,6 @@ public class CrazyTutorial : MonoBehaviour {
 
 		yield return new WaitForSeconds(0.1f);
 		
-		string levelCondition = string.Empty;
-
 		// LoadScene without a mode is Single, which replaces the scenes open so far before the
 		// level is added.
 		if(RALVENIXGameConstants.GameMode == "License") {

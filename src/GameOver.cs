@@ -327,7 +327,6 @@ public class GameOver : MonoBehaviour {
 			yield return null;
 		}
 		int maxRetries = 3;
-		string errorMessage = string.Empty;
 
 		string worldClockFMT = "yyyy-MM-dd'T'HH:mmzzz";
 
@@ -339,7 +338,6 @@ public class GameOver : MonoBehaviour {
 				yield return StartCoroutine( CalculateCurrentDate());
 			} else {
 				Debug.LogError ("Error Loading World Clock:" + www.error);
-				errorMessage = www.error;
 			}
 		}
 		else

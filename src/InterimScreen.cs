@@ -312,8 +312,7 @@ public class InterimScreen : MonoBehaviour {
 
 
 	void ShowCarWithinRangePopup() {
-		string carName = string.Empty;
-		carName = CarProperties._instance.Cars[nearestCarAvailableNum]._CarName;
+		string carName = CarProperties._instance.Cars[nearestCarAvailableNum]._CarName;
 
 		GameObject _car = Instantiate(Resources.Load("CarsPrefab/" + carName), carSpawnPoint.position, carSpawnPoint.rotation) as GameObject;
 		_car.transform.FindChild ("Interior").gameObject.SetActive (false);
@@ -409,8 +408,7 @@ public class InterimScreen : MonoBehaviour {
 
 							if (!(_cars [num - 1])._IsCarUnlocked) { 
 								if (_cars [num - 1]._UnlockByIAP) {
-									string carName = string.Empty;
-									carName = _cars [num - 1]._CarName;
+									string carName = _cars [num - 1]._CarName;
 									InstantiateCar (carName);
 									RALVENIXGameConstants.Last_Current_Index	= (num - 1);
 									// The counter moves past the shown slot and wraps after 11, so

@@ -52,7 +52,6 @@ public class Intro : MonoBehaviour {
 
 		yield return new WaitForSeconds (0.3f);
 		AudioManager.aud.Title ();
-		int days = 0;
 		// A gap of more than one day resets the streak to 1; a gap of 0 or 1 adds one, so two
 		// launches on the same day both count.
 		if(DateMaster.instance.returnDays() > 1){

@@ -21,8 +21,6 @@ public class MainController : MonoBehaviour
 		P31Prefs.setInt (RALVENIXGameConstants.KEY_COINBALANCE, P31Prefs.getInt (RALVENIXGameConstants.KEY_COINBALANCE, 0));
 		P31Prefs.setBool ("IsFreeDriveUnlocked", P31Prefs.getBool ("IsFreeDriveUnlocked"));
 
-		int CoinBalance = ScoreManager.GetCoinBalance();
-
 		// When set, this wipes PlayerPrefs after the coin line has already run.
 		if(deleteData)
 		{

@@ -1286,11 +1286,8 @@ using System.Linq;
 
             set
             {
-                Dictionary<int, int> levelPos = new Dictionary<int, int>();
-                levelPos = value;
-
-                int[] keyCollection = levelPos.Keys.ToArray();
-                int[] valueCollection = levelPos.Values.ToArray();
+                int[] keyCollection = value.Keys.ToArray();
+                int[] valueCollection = value.Values.ToArray();
 
                 PlayerPrefsX.SetIntArray("currentBlips", keyCollection);
                 PlayerPrefsX.SetIntArray("currentLoc", valueCollection);

@@ -92,8 +92,7 @@ public class ScoreManager : MonoBehaviour {
 		}
 
 	public	static	int	GetCoinBalance	(){
-				int	thisScore	= P31Prefs.getInt (RALVENIXGameConstants.KEY_COINBALANCE, 0);
-				return thisScore;
+				return P31Prefs.getInt (RALVENIXGameConstants.KEY_COINBALANCE, 0);
 		}
 	
 	static public	int	NextLogicalLevel	(int levelNum){
