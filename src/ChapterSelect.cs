@@ -177,36 +177,36 @@ public class ChapterSelect : MonoBehaviour
 		}
 		if (File.Exists(Application.persistentDataPath + "/alsoPlayImg_2.alsoplay"))
 		{
-			byte[] data2 = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_2.alsoplay");
-			Texture2D texture2D2 = new Texture2D(250, 250, TextureFormat.RGBA32, false);
-			texture2D2.LoadImage(data2);
-			alsoPlayImg02.texture = texture2D2;
+			byte[] data = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_2.alsoplay");
+			Texture2D texture2D = new Texture2D(250, 250, TextureFormat.RGBA32, false);
+			texture2D.LoadImage(data);
+			alsoPlayImg02.texture = texture2D;
 		}
 		if (File.Exists(Application.persistentDataPath + "/alsoPlayImg_3.alsoplay"))
 		{
-			byte[] data3 = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_3.alsoplay");
-			Texture2D texture2D3 = new Texture2D(250, 250, TextureFormat.RGBA32, false);
-			texture2D3.LoadImage(data3);
-			alsoPlayImg03.texture = texture2D3;
+			byte[] data = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_3.alsoplay");
+			Texture2D texture2D = new Texture2D(250, 250, TextureFormat.RGBA32, false);
+			texture2D.LoadImage(data);
+			alsoPlayImg03.texture = texture2D;
 		}
 		if (File.Exists(Application.persistentDataPath + "/alsoPlayImg_4.alsoplay"))
 		{
-			byte[] data4 = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_4.alsoplay");
-			Texture2D texture2D4 = new Texture2D(250, 250, TextureFormat.RGBA32, false);
-			texture2D4.LoadImage(data4);
-			alsoPlayImg04.texture = texture2D4;
+			byte[] data = File.ReadAllBytes(Application.persistentDataPath + "/alsoPlayImg_4.alsoplay");
+			Texture2D texture2D = new Texture2D(250, 250, TextureFormat.RGBA32, false);
+			texture2D.LoadImage(data);
+			alsoPlayImg04.texture = texture2D;
 		}
-		int num = 0;
+		int unlockedCarCount = 0;
 		// Cars are counted by their CarIsUnlock_ flags, and the count is sent as a string user
 		// property.
 		for (int j = 0; j < CarProperties._instance.Cars.Length; j++)
 		{
 			if (Prime31.P31Prefs.getBool("CarIsUnlock_" + CarProperties._instance.Cars[j]._CarName))
 			{
-				num++;
+				unlockedCarCount++;
 			}
 		}
-		GAHelper.UserProperty("cars_unlocked", num.ToString());
+		GAHelper.UserProperty("cars_unlocked", unlockedCarCount.ToString());
 	}
 
 	public void RequestPermission()

@@ -19,12 +19,12 @@ public class DynamicBlips : MonoBehaviour {
         
         if(gameObject.name != "Character") {
             if(gameObject.activeSelf) {
-                int index = int.Parse(gameObject.name);
+                int levelNo = int.Parse(gameObject.name);
                 for(int i = 0;i<allBlipIcons.Count;i++) {
                     // Sprites match when their name contains the lowercased character name; the
                     // last match wins.
                     if(allBlipIcons[i].name.Contains(
-                        GameConstants.CrazyCharacter[index-1].ToLower())) {
+                        GameConstants.CrazyCharacter[levelNo-1].ToLower())) {
                             gameObject.GetComponent<Image>().sprite = allBlipIcons[i];
                     }
                 }

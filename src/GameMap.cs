@@ -57,19 +57,19 @@ public class GameMap : MonoBehaviour
 	/// back to 0. The first level without a star stops the check.
 	/// </summary>
 	private void CheckForReset() {
-		bool condition = false;
+		bool allLevelsStarred = false;
 		for(int i = 1;i<=85;i++) {
 			var count = ScoreManager.GetStarsFor(i);
 			if(count <= 0) {
-				condition = false;
+				allLevelsStarred = false;
 				break;
 			}
 			else {
-				condition = true;
+				allLevelsStarred = true;
 			}
 		}
 
-		if(condition) {
+		if(allLevelsStarred) {
 			for(int i = 1; i <= GameConstants.LevelCount; i++) {
 				P31Prefs.setInt(RALVENIXGameConstants.KEY_LEVELSTARS + "License_1_" + i.ToString(),0);
 				Debug.Log("Score: " + ScoreManager.GetStarsFor(i));

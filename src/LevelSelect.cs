@@ -168,19 +168,19 @@ public class LevelSelect : MonoBehaviour
 				GameServicesHelper.UnlockAchievements(RALVENIXGameConstants.Ach_LicensedDriver);
 			}
 
-			// temp ends true only when every car is unlocked; one locked car breaks the loop with
+			// allCarsUnlocked ends true only when every car is unlocked; one locked car breaks the loop with
 			// false. With no cars it stays false.
-			bool temp = false;
+			bool allCarsUnlocked = false;
 			for (int i = 0; i < CarProperties._instance.Cars.Length; i++)
 			{
 				if (P31Prefs.getBool ("CarIsUnlock_" + CarProperties._instance.Cars [i]._CarName) == false) {
-					temp = false;
+					allCarsUnlocked = false;
 					break;
 				} else {
-					temp = true;
+					allCarsUnlocked = true;
 				}
 			}
-			if (temp) {
+			if (allCarsUnlocked) {
 				GameServicesHelper.UnlockAchievements(RALVENIXGameConstants.Ach_CrazyCollector);
 			}
 			GAHelper.LogEvent ("spend_virtual_currency", "item_name", "vehicles");
@@ -445,9 +445,9 @@ public class LevelSelect : MonoBehaviour
 		GAHelper.LogEvent ("not_enough_coins", "later_close", 1);
 	}
 
-	public void OpenStore (int num)
+	public void OpenStore (int panelNum)
 	{
-		if (num == 0)
+		if (panelNum == 0)
 			GAHelper.LogEvent ("not_enough_coins", "buy_coins", 1);
 
 		GAHelper.LogEvent ("open_store", "source", "level_select");
@@ -456,7 +456,7 @@ public class LevelSelect : MonoBehaviour
 
 		RALVENIXGameConstants.gameState = GameStates.STORE;
 
-		Store.storePanelActiveNum = num;
+		Store.storePanelActiveNum = panelNum;
 		SceneManager.LoadScene ("Store", LoadSceneMode.Additive);
 	}
 

@@ -94,12 +94,12 @@ public class MainController : MonoBehaviour
 	{
 		// Copies into a fixed 25-slot array, so a source longer than 25 would throw
 		// IndexOutOfRange; shorter sources leave the remaining slots false.
-		var a = new bool[25];
+		var shownFlags = new bool[25];
 		for(int i = 0; i < RALVENIXGameConstants.isCarUnlockPopUpShown.Length; i++)
 		{
-			a[i] = RALVENIXGameConstants.isCarUnlockPopUpShown[i];
+			shownFlags[i] = RALVENIXGameConstants.isCarUnlockPopUpShown[i];
 		}
-		PlayerPrefsX.SetBoolArray("isCarUnlockPopUpShown", a);
+		PlayerPrefsX.SetBoolArray("isCarUnlockPopUpShown", shownFlags);
 	}
 
 	public static bool oldUserDefaultCar;
