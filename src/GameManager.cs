@@ -169,14 +169,14 @@ public class GameManager : MonoBehaviour {
 		maxDamage = myCar.GetComponent<Cars>().health;
 		print ("Max damage "+maxDamage);
 
-		GameObject trafficCar = GameObject.Find("TrafficCarsContainer");
+		GameObject trafficCarsContainer = GameObject.Find("TrafficCarsContainer");
 		GameObject iTSManager = GameObject.Find ("iTSManager");
 
 		// MOVE TRAFFIC CARS TO NEW SCENE
-		if(trafficCar != null && thisLevelNumber != 40 && thisLevelNumber != 42)
+		if(trafficCarsContainer != null && thisLevelNumber != 40 && thisLevelNumber != 42)
 		{
 			Scene newScene = SceneManager.CreateScene("traffic");
-			SceneManager.MoveGameObjectToScene (trafficCar, newScene);
+			SceneManager.MoveGameObjectToScene (trafficCarsContainer, newScene);
 		}
 
 		print (maxDamage+" health");
@@ -264,7 +264,7 @@ public class GameManager : MonoBehaviour {
 		if(thisLevelNumber == 40 || thisLevelNumber == 42)
 		{
 			iTSManager.SetActive (false);
-			trafficCar.SetActive (false);
+			trafficCarsContainer.SetActive (false);
 		}
 	}
 
@@ -297,7 +297,7 @@ public class GameManager : MonoBehaviour {
 		GetComponent<AudioSource>().enabled = true;
 	}
 
-	GameObject temp_ref_obj;
+	GameObject compassReference;
 
 	GameObject tempObject;
 
@@ -1342,12 +1342,12 @@ public class GameManager : MonoBehaviour {
 						tt.carchanging(successCount += 1);
 					}
 
-					temp_ref_obj = allParkings [parkingNumber + 1].GetComponent<MainParker> ().refrence_for_compass;					
+					compassReference = allParkings [parkingNumber + 1].GetComponent<MainParker> ().refrence_for_compass;					
 					// The reverse pointer aims at the spot's own compass reference when it has
 					// one, and otherwise at the spot itself.
 					if (allParkings [parkingNumber + 1].GetComponent<MainParker> ().showReversePointer) {
-						if (temp_ref_obj != null) {
-							_displayPointer (temp_ref_obj.transform);
+						if (compassReference != null) {
+							_displayPointer (compassReference.transform);
 						} else {
 							Debug.Log("No tranform object has been found for compass");
 							_displayPointer (allParkings [parkingNumber + 1].gameObject.transform);
@@ -1456,13 +1456,13 @@ public class GameManager : MonoBehaviour {
 	/// Sends EnablePointer to the selected car when manualSelect is set, and otherwise to
 	/// tempObject, the car being driven.
 	/// </summary>
-	public void _displayPointer(Transform obj){
+	public void _displayPointer(Transform target){
 		Debug.Log("it came to display");
 		if (!manualSelect) {
 			tempObject = myCar.gameObject;
-			tempObject.SendMessage ("EnablePointer", obj);
+			tempObject.SendMessage ("EnablePointer", target);
 		} else {
-			carsContainer.allCars[carCounter].SendMessage ("EnablePointer",obj);
+			carsContainer.allCars[carCounter].SendMessage ("EnablePointer",target);
 		}
 	}
 
@@ -1607,12 +1607,12 @@ public class GameManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// Takes the car at index num from the TimeTrail list, puts it under the car container at unit
+	/// Takes the car at index carIndex from the TimeTrail list, puts it under the car container at unit
 	/// scale and makes it the controlled car.
 	/// </summary>
-	public void SwitchCar(int num){
+	public void SwitchCar(int carIndex){
 		carNumber = PlayerPrefs.GetInt ("Car",0);
-		GameObject carPrefab = GameObject.FindObjectOfType<TimeTrail> ().cars [num];
+		GameObject carPrefab = GameObject.FindObjectOfType<TimeTrail> ().cars [carIndex];
 
 		carPrefab.transform.parent = carsContainer.gameObject.transform;
 		carPrefab.SetActive (true);

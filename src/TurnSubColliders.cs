@@ -12,7 +12,7 @@ public class TurnSubColliders : MonoBehaviour {
 	public TurnSubColliders straightSide;
 	public bool enterFromThisSide;
 	private string reason="Use correct blinkers at cross roads!";
-	private string reason2="Blinkers used correctly!";
+	private string rewardReason="Blinkers used correctly!";
 	// Use this for initialization
 	void Start () {
 		rewardCol = transform.parent.GetComponent<BlinkerReward>();
@@ -35,12 +35,12 @@ public class TurnSubColliders : MonoBehaviour {
 				// Coins are written straight into the stored balance as well as shown in the
 				// notification.
 				Prime31.P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE,ScoreManager.GetCoinBalance()+ RALVENIXGameConstants.BlinkersCoinsReward);
-				UIManager.ui.ShowRewardPenaltyNotification(RALVENIXGameConstants.BlinkersCoinsReward, reason2);
+				UIManager.ui.ShowRewardPenaltyNotification(RALVENIXGameConstants.BlinkersCoinsReward, rewardReason);
 			}else
 			if(rewardCol.myCar.isRightBlinkerOn && leftSide.enterFromThisSide){
 				print("Correct right");
 				Prime31.P31Prefs.setInt(RALVENIXGameConstants.KEY_COINBALANCE,ScoreManager.GetCoinBalance()+ RALVENIXGameConstants.BlinkersCoinsReward);
-				UIManager.ui.ShowRewardPenaltyNotification(RALVENIXGameConstants.BlinkersCoinsReward, reason2);
+				UIManager.ui.ShowRewardPenaltyNotification(RALVENIXGameConstants.BlinkersCoinsReward, rewardReason);
 			}
 		}
 	}
