@@ -1161,11 +1161,11 @@ public class BaseGarage : MonoBehaviour {
 		}
 	}
 
-	public void OpenStore(int num){
+	public void OpenStore(int panelNum){
 		GAHelper.LogEvent ("open_store", "source", "garage");
 		GAHelper.LogRichEvent( "Open Store");
 		RALVENIXGameConstants.gameState = GameStates.STORE;
-		Store.storePanelActiveNum= num;
+		Store.storePanelActiveNum= panelNum;
 		SceneManager.LoadScene ("Store", LoadSceneMode.Additive);
 	}
 

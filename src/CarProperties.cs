@@ -35,8 +35,8 @@ public class CarProperties : MonoBehaviour {
 		for(int i = 0; i < Cars.Length; i++)
 		{
 			_CarProperties car = new _CarProperties();
-			_CarProperties carPermanent = new _CarProperties();
-			int TempCount = 0;
+			_CarProperties slotOwner = new _CarProperties();
+			int slotOwnerIndex = 0;
 			if(Cars[i]._CarNumbInGarage != i+1)
 			{
 				for(int j = 0; j < Cars.Length; j++)
@@ -45,14 +45,14 @@ public class CarProperties : MonoBehaviour {
 					{
 						// The first car found claiming slot i+1 wins; later duplicates stay where
 						// they are.
-						carPermanent = Cars[j];
-						TempCount = j;
+						slotOwner = Cars[j];
+						slotOwnerIndex = j;
 						break;
 					}
 				}
 				car = Cars[i];
-				Cars[i] = carPermanent;
-				Cars[TempCount] = car;
+				Cars[i] = slotOwner;
+				Cars[slotOwnerIndex] = car;
 			}
 		}
 	}

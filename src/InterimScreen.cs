@@ -234,19 +234,19 @@ public class InterimScreen : MonoBehaviour {
 		if (RALVENIXGameConstants.Level_win_lose) {
 
 
-					// m ends as the highest CoinValue among cars the balance covers whose popup is
+					// popUpValue ends as the highest CoinValue among cars the balance covers whose popup is
 					// not yet marked shown; it stays 0 when none qualify. Example: balance 500,
-					// unshown cars at 300 and 450 give m = 450.
-					int m = 0;
+					// unshown cars at 300 and 450 give popUpValue = 450.
+					int popUpValue = 0;
 					for (int i = 0; i < CarProperties._instance.Cars.Length; i++) {
 						// A car with CoinValue 0 always passes this test, so with nothing else
-						// affordable m stays 0.
+						// affordable popUpValue stays 0.
 						if (ScoreManager.GetCoinBalance () >= CarProperties._instance.Cars [i].CoinValue) {
 							// _CarPopUpshown is filled in Start with one entry per car, so it must
 							// have the same length as Cars before this index is used.
 							if (!_CarPopUpshown [i])
-								if (CarProperties._instance.Cars [i].CoinValue >= m) {
-									m = CarProperties._instance.Cars [i].CoinValue;
+								if (CarProperties._instance.Cars [i].CoinValue >= popUpValue) {
+									popUpValue = CarProperties._instance.Cars [i].CoinValue;
 								}
 						}
 					}
@@ -257,13 +257,13 @@ public class InterimScreen : MonoBehaviour {
 							if (CarProperties._instance.Cars [i].CoinValue != 0) {
 								if (ScoreManager.GetCoinBalance () >= CarProperties._instance.Cars [i].CoinValue) {
 									if (!_CarPopUpshown [i]) {
-										if (CarProperties._instance.Cars [i].CoinValue == m) {
+										if (CarProperties._instance.Cars [i].CoinValue == popUpValue) {
 										}
 									}
 								}
 							}
 						} else if (!CarProperties._instance.Cars [i]._IsCarUnlocked && PlayerPrefs.GetString ("CurrentCar") != CarProperties._instance.Cars [i]._CarName && CarProperties._instance.Cars [i]._UnlockByCoin && CarProperties._instance.Cars [i]._UnlockByIAP) {
-							if (CarProperties._instance.Cars [i].CoinValue == m) {
+							if (CarProperties._instance.Cars [i].CoinValue == popUpValue) {
 								if (ScoreManager.GetCoinBalance () >= CarProperties._instance.Cars [i].CoinValue) {
 									if (!_CarPopUpshown [i]) {
 										break;
@@ -275,13 +275,13 @@ public class InterimScreen : MonoBehaviour {
 
 					// Every car the balance now covers is saved as shown, and cars already marked
 					// shown stay so.
-					bool[] _data = new bool[CarProperties._instance.Cars.Length];
+					bool[] popUpShown = new bool[CarProperties._instance.Cars.Length];
 					for (int i = 0; i < CarProperties._instance.Cars.Length; i++) {
 						if (_CarPopUpshown [i] || ScoreManager.GetCoinBalance () >= CarProperties._instance.Cars [i].CoinValue) {
-							_data [i] = true;
+							popUpShown [i] = true;
 						}
 					}
-					PlayerPrefsX.SetBoolArray ("isCarUnlockPopUpShown", _data);
+					PlayerPrefsX.SetBoolArray ("isCarUnlockPopUpShown", popUpShown);
 			
 		}
 	}
@@ -404,13 +404,13 @@ public class InterimScreen : MonoBehaviour {
 		// Walks the 12-entry garage order from the saved counter; GetInterimScreenGarageOrder
 		// returns 1-based positions into the list sorted by _CarNumbInGarage.
 		for (int i = RALVENIXGameConstants.InterimScreenGarageCarCounter; i < 12; i++) {
-			int num = RALVENIXGameConstants.GetInterimScreenGarageOrder(i);
+			int garagePosition = RALVENIXGameConstants.GetInterimScreenGarageOrder(i);
 
-							if (!(_cars [num - 1])._IsCarUnlocked) { 
-								if (_cars [num - 1]._UnlockByIAP) {
-									string carName = _cars [num - 1]._CarName;
+							if (!(_cars [garagePosition - 1])._IsCarUnlocked) { 
+								if (_cars [garagePosition - 1]._UnlockByIAP) {
+									string carName = _cars [garagePosition - 1]._CarName;
 									InstantiateCar (carName);
-									RALVENIXGameConstants.Last_Current_Index	= (num - 1);
+									RALVENIXGameConstants.Last_Current_Index	= (garagePosition - 1);
 									// The counter moves past the shown slot and wraps after 11, so
 									// the next screen starts at the following entry.
 									RALVENIXGameConstants.InterimScreenGarageCarCounter++;
@@ -429,7 +429,7 @@ public class InterimScreen : MonoBehaviour {
 										InstantiateCar (_cars [k]._CarName);
 										RALVENIXGameConstants.InterimScreenGarageCarCounter = 0;
 									// This branch stores _CarNumbInGarage, while the branch above
-									// stores the list index num - 1.
+									// stores the list index garagePosition - 1.
 									RALVENIXGameConstants.Last_Current_Index	=  ((_cars [k])._CarNumbInGarage);
 										return;
 									}
