@@ -20,7 +20,7 @@ public class SelectInstructor : MonoBehaviour {
         else
         {
             ContinueCharacterSelection.interactable = false;
-            ContinueBtnText.GetComponent<Text>().color = new Color(0, 0, 0, 0.25f);
+            ContinueBtnText.color = new Color(0, 0, 0, 0.25f);
         }
 	}
 
@@ -84,6 +84,6 @@ public class SelectInstructor : MonoBehaviour {
 
         // An out-of-range TickNo still enables Continue without changing the chosen character.
         ContinueCharacterSelection.interactable = true;
-        ContinueBtnText.GetComponent<Text>().color = new Color(0, 0, 0, 1);
+        ContinueBtnText.color = new Color(0, 0, 0, 1);
     }
 }
