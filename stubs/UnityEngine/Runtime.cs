@@ -15,8 +15,6 @@ namespace UnityEngine
 	{
 		internal sealed class SceneData
 		{
-			static int lastHandle;
-			public readonly int handle = ++lastHandle;
 			public readonly string name;
 			public readonly List<GameObject> roots = new List<GameObject>();
 			public SceneData(string name) { this.name = name; }
